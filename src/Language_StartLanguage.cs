@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// First-run language picker with a single prompt label.
+/// </summary>
+public class Language_StartLanguage : LanguageBase
+{    
+        public Text chooseLanguage;
+        protected override void SetList(){
+                // Dodajem u listu elemente koji se presecaju
+                Inicijalizacija();
+                listTextStructura.Add(new TextSturuktua(chooseLanguage));
+        }
+	
+        // GUI language change
+        public override void OnLanguageChange()
+        {
+                SetFont();
+                chooseLanguage.text = LanguageManager.chooseLanguage;
+        }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LikeUsOpener : MonoBehaviour {
+
+	public Animator likeUsAnimator;
+
+	public void OpenCloseLikeUs() {
+		bool open = likeUsAnimator.GetBool("isOpen");
+		likeUsAnimator.SetBool("isOpen", !open);
+	}
+}

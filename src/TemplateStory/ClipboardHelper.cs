@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace TemplateStory
+{
+    public class ClipboardHelper
+    {
+		public static string clipBoard {
+			get{
+				return GUIUtility.systemCopyBuffer;
+			}
+			set{
+				GUIUtility.systemCopyBuffer = value;
+			}
+		}
+    }
+}

@@ -1,0 +1,297 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace TemplateStory
+{
+    /// <summary>
+    /// Horizontal list of items cloned from the hidden ButtonEmpty template; that template stays a
+    /// child and is skipped by every loop.
+    /// </summary>
+    public class Scroll : MonoBehaviour
+    {
+        protected GameObject buttonEmpty;
+        public bool refreshLaguage;
+        public bool refreshPrice;
+
+        public Material lockedMaterial;
+        public Material unlockedMaterial;
+
+        protected bool onClear = false;
+        bool inScrollFunction = false, isCalled = false;
+
+        private string tempNameScrollTo = string.Empty;
+
+        public void Awake()
+        {
+            //------------------- pretraga svih dece unutar izvornog Scrola
+            buttonEmpty = transform.Find("ButtonEmpty").gameObject;
+            buttonEmpty.SetActive(false); //sklanjanje vidljivosti objekta
+                                          //-------- listeneri za scroll----------------------------------------
+            transform.parent.GetComponent<ScrollRect>().onValueChanged.AddListener(delegate { OnScrolling(); });
+            //---------------------------------------------------------------------------------------------------
+        }
+
+        void LateUpdate()
+        {
+            // Flags are handled in LateUpdate so that many requests within a frame cause a single
+            // pass.
+            if (refreshLaguage) {
+                refreshLaguage = false;
+                foreach (Transform temp in transform) {
+                    if (temp.name != "ButtonEmpty") {
+                        temp.SendMessage("OnLanguageChange");
+                    }
+                }
+            }
+
+            if (isCalled) {
+                isCalled = false;
+                ScrollingFromUpdate();
+            }
+
+            if (refreshPrice) {
+                refreshPrice = false;
+                foreach (Transform temp in transform) {
+                    if (temp.name != "ButtonEmpty") {
+                        temp.SendMessage("RefreshUnlockItemData");
+                    }
+                }
+            }
+        }
+
+
+
+        public void ClearScroll()
+        {
+            // This loop does no work and only checks a flag that nothing sets while it runs.
+            for (int i = 0; inScrollFunction && i < 1000; i++)
+            {
+
+            }
+            foreach (Transform temp in transform)
+            {
+                if (temp.name != "ButtonEmpty")
+                {
+                    Debug.Log("DestroyItem");
+                    // Destroy is deferred until the end of the frame, so the old children are
+                    // still present while new ones are added.
+                    Destroy(temp.gameObject);
+                }
+            }
+        }
+
+        private void ClearFlag()
+        {
+            Debug.Log("ClearFlag");
+            onClear = false;
+            OnScrolling();
+        }
+
+        public GameObject AddButton()
+        {
+            // Clones copy the template's transform so they match the layout before they are
+            // parented.
+            GameObject button = Instantiate(buttonEmpty, buttonEmpty.transform.position, buttonEmpty.transform.rotation);
+            button.SetActive(true);
+            button.transform.SetParent(this.transform);
+            button.transform.localScale = buttonEmpty.transform.localScale;
+            return button;
+        }
+
+        public void AddButton(string componentName, object data)
+        {
+            GameObject button = AddButton();
+            // componentName must be a full type name that System.Type.GetType can resolve from
+            // this assembly.
+            button.AddComponent(System.Type.GetType(componentName));
+           
+            if(componentName.CompareTo("TemplateStory.ScrolItemChapter") == 0)
+            {
+                button.GetComponent<ScrolItemChapter>().lockedMaterial = lockedMaterial;
+                button.GetComponent<ScrolItemChapter>().unlockedMaterial = unlockedMaterial;
+            }
+
+            // SetData is invoked by message because the concrete item type is only known as a
+            // string.
+            button.GetComponent(System.Type.GetType(componentName)).SendMessage("SetData", data);
+        }
+
+        public void Test(int num)
+        {
+            ClearScroll();
+
+            for (int i = 0; i < num; i++)
+            {
+                AddButton();
+            }
+        }
+
+        public void AddList(string name, List<object> listItems)
+        {
+            // onClear makes ScrollingFromUpdate return early for 2 s, until ClearFlag resets it.
+            onClear = true;
+            ClearScroll();
+            foreach (object temp in listItems)
+            {
+                AddButton(name, temp);
+            }
+            Invoke("ClearFlag", 2f);
+
+            refreshLaguage = true;
+        }
+
+        public void OnScrolling()
+        {
+            isCalled = true;
+        }
+
+        void ScrollingFromUpdate()
+        {
+            if (onClear) {
+                return;
+            }
+        }
+
+        /// <summary>
+        /// Picks the furthest chapter the player can reach in the season and previews it; the
+        /// scroll follows after a delay.
+        /// </summary>
+        public void ScrollToLast(int season)
+        {
+            tempNameScrollTo = string.Empty;
+
+            StoryChapter data = null;
+            switch(season)
+            {
+                case 1:
+                    foreach (StoryChapter temp in GlobalVariables.storyBook.listChapter)
+                    {
+
+                        // Season 1 stops before the first chapter that cannot be played and also
+                        // stops at chapter 20 or the first FreeToUnlock one.
+                        if (temp.state == GlobalEnum.ChapterStatus.End || temp.state == GlobalEnum.ChapterStatus.Lock || temp.state == GlobalEnum.ChapterStatus.Promotion)
+                        {
+                            break;
+                        }
+
+                        tempNameScrollTo = temp.name;
+                        data = temp;
+
+
+                        if (temp.name == "20")
+                        {
+                            break;
+                        }
+
+                        if(temp.state == GlobalEnum.ChapterStatus.FreeToUnlock)
+                        {
+                            break;
+                        }
+                    }
+                    // data stays null when the first chapter is already blocked.
+                    ChapterPreview.instance.SetStoryChapter(data, null);
+                    break;
+                case 2:
+
+                    int number = 21;
+
+                    foreach (StoryChapter temp in GlobalVariables.storyBook.listChapter)
+                    {
+                        // Season 2 covers numeric names from 21 up; chapter 21 is always chosen,
+                        // even when locked, so the season has a target.
+                        if (int.TryParse(temp.name, out number))                        
+                        {
+                            if(number < 21)
+                            {
+                                continue;
+                            }
+
+                            if (temp.state == GlobalEnum.ChapterStatus.End || temp.state == GlobalEnum.ChapterStatus.Lock || temp.state == GlobalEnum.ChapterStatus.Promotion)
+                            {
+                                if(temp.name == "21") {
+                                    tempNameScrollTo = temp.name;
+                                    data = temp;
+                                }
+                                break;
+                            }
+
+                            tempNameScrollTo = temp.name;
+                            data = temp;
+
+                            if (temp.state == GlobalEnum.ChapterStatus.FreeToUnlock)
+                            {
+                                if (temp.name == "21")
+                                {
+                                    tempNameScrollTo = temp.name;
+                                    data = temp;
+                                }
+                                break;
+                            }
+
+                        }
+                    }
+                    ChapterPreview.instance.SetStoryChapter(data, null);
+                    break;
+                default:
+                    break;
+            }
+            StartCoroutine(ScrollToPosition(season));
+        }
+
+        
+        public IEnumerator ScrollToPosition(int season)
+        {
+            // Waits slightly longer than the refresh delay so the layout has sized the newly added
+            // items.
+            yield return new WaitForSeconds(GeneralGlobalVariables.timeForScrollRefresh + 0.01f);
+
+            Debug.Log("ScrollToPosition : " + tempNameScrollTo);
+
+            int index = -1;
+            int.TryParse(tempNameScrollTo, out index);
+
+            if (season == 2) {
+                // Season 2 items start at 21, so the index is made relative to the season.
+                index -= 20;
+            }
+            
+            if (index > -1) {
+                float spacing = this.transform.GetComponent<HorizontalLayoutGroup>().spacing;
+                float startPos = this.transform.GetComponent<HorizontalLayoutGroup>().padding.left;
+                float posY = startPos;
+                float offsetChaptre = 0;
+
+                foreach (Transform temp in transform)
+                {
+                    ScrolItemChapter scrollitem = temp.GetComponent<ScrolItemChapter>();
+
+                    if (scrollitem != null) {
+                        // Adds up the widths of the items before the target; non-chapter children
+                        // with a width are subtracted instead.
+                        if (scrollitem.data.name != tempNameScrollTo) {
+                            float sizeY = temp.GetComponent<RectTransform>().rect.width;//pronalazenje pozicije y
+                            posY += sizeY + spacing;
+                            offsetChaptre = sizeY / 2;
+                        } else {
+                            break;
+                        }
+                    } else if (temp.name != "ButtonEmpty") {
+                        float otherWidth = temp.GetComponent<RectTransform>().rect.width;
+                        if (otherWidth > 0f) {
+                            posY += -(otherWidth + spacing);
+                        }
+                    }
+                }
+
+                float xposition = (posY + spacing - offsetChaptre / 2);
+
+                Debug.Log("ScrollToPositionY : " + xposition);
+
+                // The content is moved left to bring the item into view, so the offset is negated.
+                this.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-xposition, this.transform.GetComponent<RectTransform>().anchoredPosition.y); // mora minus
+            }
+        }
+    }
+}
