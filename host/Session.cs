@@ -1,0 +1,122 @@
+// One run of the game: the engine stand-in set up as Unity would start the app, the commands that
+// deliver taps, keys and time, and the report of the texts each command changed.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class Session
+    {
+        /// <summary>Simulated seconds run after each command.</summary>
+        public const float SettleSeconds = 0.5f;
+        public bool Quit;
+        readonly Dictionary<Text, string> seen = new Dictionary<Text, string>();
+
+        public Session(string dataPath, string logFile)
+        {
+            EngineHost.DataPath = dataPath;
+            EngineHost.LogFile = logFile;
+            Scenes.Register();
+        }
+
+        public string Start()
+        {
+            SceneManager.LoadScene(0);
+            return Settle(SettleSeconds);
+        }
+
+        public string Run(string line)
+        {
+            string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return "";
+            string arg = words.Length > 1 ? words[1] : null;
+            float settle = SettleSeconds;
+            switch (words[0])
+            {
+                case "click":
+                    GameObject target = GameObject.Find(arg);
+                    if (target == null) return "no active object " + arg + "\n";
+                    Tap(target);
+                    break;
+                case "type":
+                    InputField field = GameObject.Find(arg)?.GetComponent<InputField>();
+                    if (field == null) return "no input field " + arg + "\n";
+                    field.text = words.Length > 2 ? words[2] : "";
+                    field.onEndEdit.Invoke(field.text);
+                    break;
+                case "key":
+                    EngineHost.PressKey(Enum.Parse<KeyCode>(arg));
+                    break;
+                case "wait":
+                    settle = float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case "online":
+                case "offline":
+                    EngineHost.Online = words[0] == "online";
+                    break;
+                case "show":
+                    return Show();
+                case "quit":
+                    Quit = true;
+                    return "";
+                default:
+                    return "unknown command " + words[0] + "\n";
+            }
+            return Settle(settle);
+        }
+
+        /// <summary>A tap: the object's Button when it is interactable, else its pointer handlers.</summary>
+        static void Tap(GameObject target)
+        {
+            Button button = target.GetComponent<Button>();
+            if (button != null)
+            {
+                if (button.interactable && button.enabled) button.onClick.Invoke();
+                return;
+            }
+            var data = new PointerEventData(null);
+            foreach (var handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(data);
+            foreach (var handler in target.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(data);
+            foreach (var handler in target.GetComponents<IPointerClickHandler>()) handler.OnPointerClick(data);
+        }
+
+        string Settle(float seconds)
+        {
+            EngineHost.Run(seconds);
+            var report = new StringBuilder();
+            foreach (Text text in ActiveTexts())
+            {
+                if (seen.TryGetValue(text, out string old) && old == text.text) continue;
+                seen[text] = text.text;
+                if (!string.IsNullOrEmpty(text.text)) report.Append(PathOf(text.transform)).Append(": ").Append(text.text).Append('\n');
+            }
+            if (EngineHost.QuitCalled && !Quit)
+            {
+                Quit = true;
+                report.Append("(the application quit)\n");
+            }
+            return report.ToString();
+        }
+
+        string Show()
+        {
+            var report = new StringBuilder();
+            foreach (Text text in ActiveTexts())
+                report.Append(PathOf(text.transform)).Append(": ").Append(text.text).Append('\n');
+            foreach (GameObject obj in EngineHost.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<Button>() != null))
+                report.Append("[button] ").Append(PathOf(obj.transform)).Append('\n');
+            return report.ToString();
+        }
+
+        static IEnumerable<Text> ActiveTexts() =>
+            EngineHost.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Text>()).Where(t => t.enabled);
+
+        public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}
