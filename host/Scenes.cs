@@ -14,6 +14,9 @@ namespace Host
         {
             EngineHost.RegisterScene("Loading", Loading);
             EngineHost.RegisterScene("MainMenu", MainMenu);
+            EngineHost.RegisterScene("Gameplay", Gameplay);
+            EngineHost.RegisterScene("EndMenu", EndMenu);
+            EngineHost.RegisterScene("EditorCharacter", EditorCharacter);
         }
 
         /// <summary>The sound effect children SoundManager looks up by name.</summary>
@@ -25,9 +28,9 @@ namespace Host
             GameObject sound = Build.Root("SoundManager", typeof(SoundManager));
             foreach (string effect in Effects.Split(' '))
                 Build.Make(sound, effect, typeof(AudioSource));
-            Build.Root("InAppPurchaser", typeof(InAppPurchaser));
+            // InternetManager has no DontDestroyOnLoad of its own: it lives on the purchaser's object.
+            InternetManager internet = Build.Root("InAppPurchaser", typeof(InAppPurchaser)).AddComponent<InternetManager>();
             Build.Root("ZenvirixCMS", typeof(ZenvirixCMS), typeof(NotificationLogic));
-            InternetManager internet = Build.Root("InternetManager").AddComponent<InternetManager>();
             internet.noInternetPanel = NoInternetPanel(internet.gameObject);
 
             GameObject canvas = Build.Root("Canvas", typeof(AudioSource));
@@ -68,11 +71,6 @@ namespace Host
             Build.Make<Button>(panel, "Exit").onClick.AddPersistentListener(labels, "ExitApp");
             panel.SetActive(false);
             return panel;
-        }
-
-        static void MainMenu()
-        {
-            Build.Root("Canvas", typeof(AudioSource));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Host
     public class Session
     {
         /// <summary>Simulated seconds run after each command.</summary>
-        public const float SettleSeconds = 0.5f;
+        public const float SettleSeconds = 1f;
         public bool Quit;
         readonly Dictionary<Text, string> seen = new Dictionary<Text, string>();
 
@@ -22,6 +22,7 @@ namespace Host
         {
             EngineHost.DataPath = dataPath;
             EngineHost.LogFile = logFile;
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(logFile));
             Scenes.Register();
         }
 

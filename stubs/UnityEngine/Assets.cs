@@ -14,6 +14,7 @@ namespace UnityEngine
         internal TextAsset(byte[] data) { this.data = data; }
         public string text => new StreamReader(new MemoryStream(data), Encoding.UTF8, true).ReadToEnd();
         public byte[] bytes => data;
+        public override string ToString() => text;
     }
 
     public class AudioClip : Object

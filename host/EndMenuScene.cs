@@ -1,0 +1,13 @@
+// The EndMenu scene.
+using UnityEngine;
+
+namespace Host
+{
+    static partial class Scenes
+    {
+        static void EndMenu()
+        {
+            Build.Root("Canvas", typeof(AudioSource));
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// The Gameplay scene.
+using UnityEngine;
+
+namespace Host
+{
+    static partial class Scenes
+    {
+        static void Gameplay()
+        {
+            Build.Root("Canvas", typeof(AudioSource));
+        }
+    }
+}
