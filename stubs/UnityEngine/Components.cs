@@ -61,7 +61,7 @@ namespace UnityEngine
             parameters[name] = value;
             if (isActiveAndEnabled)
             {
-                EngineHost.AnimatorParameterSet(this, name);
+                EngineHost.AnimatorParameterSet(this, name, value);
             }
         }
     }

@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> AllObjects() => objects.ToList();
 
-        /// Setting that parameter on the animator sends `method` to `target` after `delay` simulated seconds.
+        /// Setting that parameter on the animator ("IsOpen", or "IsOpen=False" for that value only) sends `method` to `target` after `delay` simulated seconds.
         public static void OnAnimatorParameter(Animator animator, string parameter, float delay, GameObject target, string method, object argument = null)
             => clipEvents.Add((animator, parameter, delay, target, method, argument));
 
@@ -416,9 +416,9 @@ namespace UnityEngine
 
         internal static void ScheduleInvoke(MonoBehaviour m, string method, float delay) => invokes.Add((m, method, time + delay));
 
-        internal static void AnimatorParameterSet(Animator animator, string parameter)
+        internal static void AnimatorParameterSet(Animator animator, string parameter, object value)
         {
-            foreach (var e in clipEvents.Where(e => e.animator == animator && e.parameter == parameter))
+            foreach (var e in clipEvents.Where(e => e.animator == animator && (e.parameter == parameter || e.parameter == parameter + "=" + value)))
             {
                 messages.Add((time + e.delay, e.target, e.method, e.argument));
             }
