@@ -277,12 +277,12 @@ namespace TemplateStory
         {
             if (GlobalVariables.strMyName.Contains("Testeric"))
             {
-                GameObject testONButn = GameObject.Find("Canvas/MainMenu/TestON");
+                GameObject testONButn = GameObject.Find("Canvas").transform.Find("MainMenu/TestON").gameObject;
                 testONButn.SetActive(true);
             }
             else
             {
-                GameObject testONButn = GameObject.Find("Canvas/MainMenu/TestON");
+                GameObject testONButn = GameObject.Find("Canvas").transform.Find("MainMenu/TestON").gameObject;
                 testONButn.SetActive(false);
             }
         }

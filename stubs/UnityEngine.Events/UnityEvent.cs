@@ -29,8 +29,8 @@ namespace UnityEngine.Events
         protected List<Delegate> runtimeCalls = new List<Delegate>();
 
         /// Host-facing: wires an inspector listener; target is a Component or a GameObject (its own
-        /// method or the first component that has it); argument is the fixed inspector value, or
-        /// null to pass the event's own argument (or nothing).
+        /// method or the first component that has it; static methods too, as the inspector offers
+        /// them); argument is the fixed inspector value, or null to pass the event's own argument (or nothing).
         public void AddPersistentListener(Object target, string methodName, object argument = null)
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
@@ -87,7 +87,7 @@ namespace UnityEngine.Events
             }
             foreach (object receiver in receivers)
             {
-                foreach (MethodInfo method in receiver.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance))
+                foreach (MethodInfo method in receiver.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
                 {
                     ParameterInfo[] ps = method.GetParameters();
                     if (method.Name != call.methodName || ps.Length != values.Length)

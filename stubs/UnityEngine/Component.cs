@@ -15,7 +15,8 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        /// The object itself is always searched, as Unity documents; its children as GetComponentsInChildren does.
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponents<T>().Concat(GetComponentsInChildren<T>(includeInactive)).FirstOrDefault();
 
         /// Depth-first, this object first; inactive objects only when asked, like Unity.
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -154,7 +154,9 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
+        float m_Alpha = 1f;
+        /// Kept within 0..1, as Unity does.
+        public float alpha { get => m_Alpha; set => m_Alpha = Math.Clamp(value, 0f, 1f); }
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
     }
