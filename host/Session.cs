@@ -43,13 +43,13 @@ namespace Host
                 case "click":
                     GameObject target = GameObject.Find(arg);
                     if (target == null) return "no active object " + arg + "\n";
-                    Tap(target);
+                    Deliver(() => Tap(target));
                     break;
                 case "type":
                     InputField field = GameObject.Find(arg)?.GetComponent<InputField>();
                     if (field == null) return "no input field " + arg + "\n";
                     field.text = words.Length > 2 ? words[2] : "";
-                    field.onEndEdit.Invoke(field.text);
+                    Deliver(() => field.onEndEdit.Invoke(field.text));
                     break;
                 case "key":
                     EngineHost.PressKey(Enum.Parse<KeyCode>(arg));
@@ -72,19 +72,26 @@ namespace Host
             return Settle(settle);
         }
 
-        /// <summary>A tap: the object's Button when it is interactable, else its pointer handlers.</summary>
+        /// <summary>A tap: the object's pointer handlers (a Button's raises its onClick when interactable).</summary>
         static void Tap(GameObject target)
         {
-            Button button = target.GetComponent<Button>();
-            if (button != null)
-            {
-                if (button.interactable && button.enabled) button.onClick.Invoke();
-                return;
-            }
             var data = new PointerEventData(null);
             foreach (var handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(data);
             foreach (var handler in target.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(data);
             foreach (var handler in target.GetComponents<IPointerClickHandler>()) handler.OnPointerClick(data);
+        }
+
+        /// <summary>Input handled as Unity does: an exception in a handler is logged and the frame goes on.</summary>
+        static void Deliver(Action input)
+        {
+            try
+            {
+                input();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
         }
 
         string Settle(float seconds)

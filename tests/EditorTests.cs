@@ -69,7 +69,7 @@ namespace Tests
             Assert.True(Me.Find("Clothes/0").gameObject.activeSelf);
             Assert.False(Find(Menu + "Reset"));
 
-            run.Do("click Canvas/MainMenu/Panels/HairType/Content/3", "click Canvas/MainMenu/Panels/Skin/Content/2");
+            run.Do("click Canvas/MainMenu/Panels/HairType/Content/3", "click Canvas/MainMenu/Categories/Skin", "wait 1", "click Canvas/MainMenu/Panels/Skin/Content/2");
             Assert.True(Me.Find("Hair/3").gameObject.activeSelf);
             Assert.False(Me.Find("Hair/0").gameObject.activeSelf);
             Assert.Equal(Data(book.dicColorSkin, "2"), Me.Find("Face").GetComponent<SpriteRenderer>().color);
@@ -80,8 +80,9 @@ namespace Tests
             Assert.False(Find(Menu + "Reset"));
             Assert.Equal("0", PlayerPrefs.GetString("AvatartSkinColor"));
 
-            run.Do("click Canvas/MainMenu/Panels/Eyes/Content/1", "click Canvas/MainMenu/Panels/Lips/Content/2",
-                "click Canvas/MainMenu/Panels/Clothes/Content/4", "click Canvas/MainMenu/OK");
+            foreach (string pick in new[] { "Eyes/Content/1", "Lips/Content/2", "Clothes/Content/4" })
+                run.Do("click Canvas/MainMenu/Categories/" + pick.Split('/')[0], "wait 1", "click " + Panels + pick);
+            run.Do("click Canvas/MainMenu/OK");
             Assert.Equal(new[] { "0", "2", "1", "0", "2", "4" }, new[] { "HairType", "HairColor", "EyeColor", "SkinColor", "LipsColor", "ClothesType" }
                 .Select(part => PlayerPrefs.GetString("Avatart" + part)));
             Assert.True(Me.Find("Emotions/Joy").gameObject.activeSelf);

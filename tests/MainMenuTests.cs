@@ -177,7 +177,7 @@ namespace Tests
             using GameRun run = Menu();
             run.Do("click Canvas/StartLanguage/_ar", "click Canvas/MainMenu/PlayBtn", "click Canvas/MainMenu/OptionsButton", "click Canvas/Options/Report");
             Assert.Equal(Fix("الموسم 1", false, false), Label("Canvas/Chapters/SeasonMenu/Season1/Text").text);
-            Assert.Equal(Fix("قصة أخرى", false, false), Label(Cells + "Chapter_teenStory/Chapter/Text").text);
+            Assert.Equal(Fix("الفصل", false, false) + " 1", Label(Cells + "Chapter_1/Chapter/Text").text);
             Assert.Equal(Fix("اللغات", false, false), Label("Canvas/Options/Languages/Text").text);
             Assert.Equal(Fix("كيفية تغيير اللغة", false, false), Label("Canvas/Options/FAQ/ChangeLanguage").text);
 

@@ -108,14 +108,9 @@ namespace TemplateStory
             switch (data.state) {
                 case GlobalEnum.ChapterStatus.Promotion:
                     // Promotion titles come from the per-language table and need an entry for the
-                    // current language; Arabic is shaped as in the chapter preview.
-                    string title = data.dicNameLanguages[GeneralGlobalVariables.strMyLanguage];
-                    if (GeneralGlobalVariables.strMyLanguage == "_ar" || GeneralGlobalVariables.strMyLanguage == "_ir")
-                    {
-                        title = ArabicSupport.ArabicFixer.Fix(title, false, false);
-                    }
-                    button.transform.Find("Chapter/Text").GetComponent<Text>().text = title;
-                    button.transform.Find("Chapter/TextLock").GetComponent<Text>().text = title;
+                    // current language.
+                    button.transform.Find("Chapter/Text").GetComponent<Text>().text = data.dicNameLanguages[GeneralGlobalVariables.strMyLanguage];
+                    button.transform.Find("Chapter/TextLock").GetComponent<Text>().text = data.dicNameLanguages[GeneralGlobalVariables.strMyLanguage];
                     break;
                 case GlobalEnum.ChapterStatus.End:
                     if(SceneManager.GetActiveScene().name == "EndMenu")
