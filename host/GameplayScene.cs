@@ -97,8 +97,11 @@ namespace Host
                 Build.Make(me, "Face/Emotions/" + emotion);
             meControl.bowWepon = Build.Make(me, "Bow");
             GameObject hiro = Build.Make(prefabs, "Hiro", typeof(Animator));
-            hiro.AddComponent<ActorControl>().helmet = Build.Make(hiro, "Helmet");
-            hiro.GetComponent<ActorControl>().helmet.SetActive(false);
+            ActorControl hiroControl = hiro.AddComponent<ActorControl>();
+            hiroControl.helmet = Build.Make(hiro, "Helmet");
+            hiroControl.helmet.SetActive(false);
+            hiroControl.emotions = Build.Make(hiro, "Emotions").transform;
+            Build.Make(hiro, "Emotions/Neutral");
             var people = new List<SceneContainer.SceneActor>();
             var creator = Build.Root("Actors", typeof(ActorCreator)).GetComponent<ActorCreator>();
             foreach (GameObject actor in new[] { me, hiro })

@@ -122,8 +122,13 @@ namespace Host
             return report.ToString();
         }
 
+        /// <summary>The texts a player sees: active, enabled and not under a faded-out CanvasGroup.</summary>
         static IEnumerable<Text> ActiveTexts() =>
-            EngineHost.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Text>()).Where(t => t.enabled);
+            EngineHost.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Text>())
+                .Where(t => t.enabled && Visible(t.transform));
+
+        static bool Visible(Transform t) =>
+            t == null || t.GetComponents<CanvasGroup>().All(g => !g.enabled || g.alpha > 0f) && Visible(t.parent);
 
         public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
     }

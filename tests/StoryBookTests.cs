@@ -36,7 +36,7 @@ namespace Tests
             using var run = new GameRun();
             StoryBook book = run.LoadBook();
             book.ReadCurrentScene();
-            for (int i = 0; i < 3; i++) Assert.NotNull(book.GetNextLine());
+            for (int i = 0; i < 4; i++) Assert.NotNull(book.GetNextLine());
             Assert.Null(book.GetNextLine());
             Assert.Null(book.GetNextLine());
             Assert.Equal(GlobalEnum.StoryItemType.Normal, book.GetCurrentType());

@@ -51,8 +51,12 @@ namespace Tests
             run.Do("click " + Talk + "ButtonEOL");
             Assert.Equal(hi, Line);
             Assert.True(Find(Talk + "ButtonNext"));
-            Assert.Equal("Ana", Find(Talk + "Actor_Text/Name").GetComponent<Text>().text);
+            Assert.False(Find(Talk + "Actor_Text/Name"));
             Assert.Equal("Ana_Happy", Find(Talk + "ActorHolder/Actor_Ana/emotion").GetComponent<Image>().sprite.name);
+
+            Next(run);
+            Assert.Equal("I'm Hiro. Welcome!", Line);
+            Assert.Equal("Hiro", Find(Talk + "Actor_Text/Name").GetComponent<Text>().text);
 
             Next(run);
             Assert.Equal("She seems friendly...", Line);
@@ -91,6 +95,8 @@ namespace Tests
             string shown = Play(run, "_ar");
             Assert.Equal(ArabicSupport.ArabicFixer.Fix("إنه اليوم الأول في المدرسة الجديدة.", false, false) + "\n", Line);
             Assert.Contains("ChapterName/Holder/Text: " + ArabicSupport.ArabicFixer.Fix("بداية جديدة", false, false), shown);
+            Next(run, 2);
+            Assert.Equal(ArabicSupport.ArabicFixer.Fix("هيرو", false, false), Find(Talk + "Actor_Text/Name").GetComponent<Text>().text);
         }
 
         [Fact]
@@ -105,7 +111,7 @@ namespace Tests
 
             run.Start();
             Play(run);
-            Assert.Equal("She seems friendly...", Line);
+            Assert.Equal("I'm Hiro. Welcome!", Line);
         }
 
         [Fact]
