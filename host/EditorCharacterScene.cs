@@ -41,6 +41,7 @@ namespace Host
             foreach (var (name, template, type, field) in EditorCategories)
             {
                 GameObject panel = Build.Make(menu, "Panels/" + name, typeof(CanvasGroup), typeof(EditorScroll));
+                panel.GetComponent<EditorScroll>().animationSpeed = 2f;
                 Build.Make(panel, "Scrollbar", typeof(Scrollbar), typeof(ScrollBarDisableRotOfModel));
                 GameObject content = Build.Make(panel, "Content");
                 foreach (string item in template == null ? GlobalVariables.storyBook.dicClothesType.Keys.ToArray() : new[] { template })

@@ -69,7 +69,7 @@ namespace Tests
             Assert.True(Me.Find("Clothes/0").gameObject.activeSelf);
             Assert.False(Find(Menu + "Reset"));
 
-            run.Do("click Canvas/MainMenu/Panels/HairType/Content/3", "click Canvas/MainMenu/Categories/Skin", "wait 1", "click Canvas/MainMenu/Panels/Skin/Content/2");
+            run.Do("click Canvas/MainMenu/Panels/HairType/Content/3", "click Canvas/MainMenu/Categories/Skin", "click Canvas/MainMenu/Panels/Skin/Content/2");
             Assert.True(Me.Find("Hair/3").gameObject.activeSelf);
             Assert.False(Me.Find("Hair/0").gameObject.activeSelf);
             Assert.Equal(Data(book.dicColorSkin, "2"), Me.Find("Face").GetComponent<SpriteRenderer>().color);
@@ -81,7 +81,7 @@ namespace Tests
             Assert.Equal("0", PlayerPrefs.GetString("AvatartSkinColor"));
 
             foreach (string pick in new[] { "Eyes/Content/1", "Lips/Content/2", "Clothes/Content/4" })
-                run.Do("click Canvas/MainMenu/Categories/" + pick.Split('/')[0], "wait 1", "click " + Panels + pick);
+                run.Do("click Canvas/MainMenu/Categories/" + pick.Split('/')[0], "click " + Panels + pick);
             run.Do("click Canvas/MainMenu/OK");
             Assert.Equal(new[] { "0", "2", "1", "0", "2", "4" }, new[] { "HairType", "HairColor", "EyeColor", "SkinColor", "LipsColor", "ClothesType" }
                 .Select(part => PlayerPrefs.GetString("Avatart" + part)));
@@ -152,7 +152,7 @@ namespace Tests
             run.Do("wait 4", "key Escape", "click Canvas/StartLanguage/_ar", "click Canvas/InsertName/OK", "wait 1");
             CanvasGroup hair = Find(Panels + "HairType").GetComponent<CanvasGroup>(), clothes = Find(Panels + "Clothes").GetComponent<CanvasGroup>();
             Find(Menu + "Categories/Clothes").GetComponent<Button>().onClick.Invoke();
-            EngineHost.Run(0.5f);
+            EngineHost.Run(0.25f);
             Assert.InRange(clothes.alpha, 0.4f, 0.6f);
             Assert.False(clothes.interactable || hair.interactable || hair.blocksRaycasts);
             run.Do("wait 1");
