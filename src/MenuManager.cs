@@ -50,14 +50,10 @@ public class MenuManager : MonoBehaviour
 
     /// <summary>
     /// Event at the end of the transition cover's close clip: goes on to where the scene change
-    /// asked (GlobalVariables.isNextScene). Nothing happens while the cover is open.
+    /// asked (GlobalVariables.isNextScene).
     /// </summary>
     public void TransitionCoverClosed()
     {
-        if (transform.Find("Panel/TransitionCover").GetComponent<Animator>().GetBool("IsOpen"))
-        {
-            return;
-        }
         ScenaControler scenaControler = GetComponent<ScenaControler>();
         switch (GlobalVariables.isNextScene)
         {
