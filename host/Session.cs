@@ -117,7 +117,7 @@ namespace Host
             var report = new StringBuilder();
             foreach (Text text in ActiveTexts())
                 report.Append(PathOf(text.transform)).Append(": ").Append(text.text).Append('\n');
-            foreach (GameObject obj in EngineHost.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<Button>() != null))
+            foreach (GameObject obj in EngineHost.AllObjects().Where(o => o.activeInHierarchy && Visible(o.transform) && o.GetComponent<Button>() != null))
                 report.Append("[button] ").Append(PathOf(obj.transform)).Append('\n');
             return report.ToString();
         }
