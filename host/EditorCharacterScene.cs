@@ -23,10 +23,7 @@ namespace Host
         static void EditorCharacter()
         {
             Build.Root("Aplikacija", typeof(Aplikacija));
-            GameObject canvas = Build.Root("Canvas", typeof(AudioSource), typeof(MenuManager), typeof(ScenaControler));
-            // The transition cover's close clip ends in the event that goes where the scene change asked.
-            Animator cover = Build.Make<Animator>(canvas, "Panel/TransitionCover");
-            EngineHost.OnAnimatorParameter(cover, "IsOpen=False", 0.5f, canvas, "TransitionCoverClosed");
+            GameObject canvas = MenuCanvas(0.5f);
             GameObject menu = Build.Make(canvas, "MainMenu");
             // HelpTest.CheckTestOnBtn looks the test button up in every scene where the name is set.
             Build.Make(menu, "TestON");

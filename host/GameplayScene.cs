@@ -218,11 +218,10 @@ namespace Host
         public const float ClipTime = 0.3f;
         public const string StoreUrl = "https://example.com/store/story";
 
-        /// <summary>The Canvas with the menus' scripts, the home button and the transition cover, whose close clip ends in TransitionCoverClosed.</summary>
+        /// <summary>The scene's Canvas with its home button.</summary>
         public static GameObject Canvas()
         {
-            GameObject canvas = Build.Root("Canvas", typeof(AudioSource), typeof(MenuManager), typeof(ScenaControler));
-            Clip(Build.Make(canvas, "Panel/TransitionCover"), "IsOpen=False", canvas, "TransitionCoverClosed");
+            GameObject canvas = Scenes.MenuCanvas(ClipTime);
             Build.Make<Button>(canvas, "Home").onClick.AddPersistentListener(canvas.GetComponent<ScenaControler>(), "GoToHome");
             return canvas;
         }

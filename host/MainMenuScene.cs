@@ -11,7 +11,7 @@ namespace Host
     {
         static void MainMenu()
         {
-            GameObject canvas = Build.Root("Canvas", typeof(AudioSource), typeof(MenuManager), typeof(ScenaControler));
+            GameObject canvas = MenuCanvas(0.5f);
             // The menu's music plays while sound is on (SoundManager enables this source).
             canvas.GetComponent<AudioSource>().clip = new AudioClip { name = "MainTheme" };
             MenuManager menu = canvas.GetComponent<MenuManager>();
@@ -21,10 +21,6 @@ namespace Host
             language.fallBackFont = new Font("FallBack");
             language.koreanFont = new Font("Korean");
             Build.Root("Aplikacija", typeof(Aplikacija));
-
-            // The cover's close clip ends with the event that goes on to where the scene change asked.
-            Animator cover = Build.Make<Animator>(canvas, "Panel/TransitionCover");
-            EngineHost.OnAnimatorParameter(cover, "IsOpen=False", 0.5f, canvas, "TransitionCoverClosed");
 
             Animator startLanguage = Panel(canvas, "StartLanguage");
             Animator insertName = Panel(canvas, "InsertName");

@@ -22,6 +22,14 @@ namespace Host
         /// <summary>The test tools a tester named Testeric uses, in the scene whose Canvas is given.</summary>
         static partial void TestTools(GameObject canvas);
 
+        /// <summary>The Canvas of a menu or story scene: its music source, MenuManager and ScenaControler, and the transition cover whose close clip ends in TransitionCoverClosed.</summary>
+        internal static GameObject MenuCanvas(float coverClip)
+        {
+            GameObject canvas = Build.Root("Canvas", typeof(AudioSource), typeof(MenuManager), typeof(ScenaControler));
+            EngineHost.OnAnimatorParameter(Build.Make<Animator>(canvas, "Panel/TransitionCover"), "IsOpen=False", coverClip, canvas, "TransitionCoverClosed");
+            return canvas;
+        }
+
         /// <summary>The sound effect children SoundManager looks up by name.</summary>
         const string Effects = "Clock Phone Bell Money Calling DoorNock DoorBell DoorOpen PhoneSMS WriteOnPaper Kiss Samar PhotoCamera PhoneEndCall DoorBoom BoxOpen GlassBroken ThunderLight Wind CrowdTalk CrowdLaughing whistle Vrisak GlassesNockingCheers AiWarning DoorLock Sword SwordHit SwordMiss CrunchingTwigs CastSpell FireArrow FireBall ReadyArrow Teleportation Bear PhoneVibration ShatterDeskGlass SlowClap Aplauz Motorcycle DoorSlam Steps DoorClose DoorCreaking Click_Interface Click_Choiceser Click_Next";
 

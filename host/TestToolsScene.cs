@@ -48,9 +48,10 @@ namespace Host
 
             // The static tools, reached in the editor through its menu, get buttons here.
             TesterMenu tester = Build.Make<TesterMenu>(menu, "TestMenu");
-            foreach (var (name, method, argument) in new[] { ("TestScreenShot", "ScreenShot", null), ("TestReset", "ResetSaves", null),
-                ("TestCopyAction", "CopyAction", "SoundAction_DoorNock#ClockSet_10"), ("TestCopyLine", "CopyLine", "ShowItem_Key") })
-                Build.Make<Button>(tester.gameObject, name).onClick.AddPersistentListener(tester, method, argument);
+            Build.Make<Button>(tester.gameObject, "TestScreenShot").onClick.AddPersistentListener(help, "SaveScreenShoot");
+            Build.Make<Button>(tester.gameObject, "TestReset").onClick.AddPersistentListener(help, "ResetPlayerPrefs");
+            Build.Make<Button>(tester.gameObject, "TestCopyAction").onClick.AddPersistentListener(tester, "CopyAction", "SoundAction_DoorNock#ClockSet_10");
+            Build.Make<Button>(tester.gameObject, "TestCopyLine").onClick.AddPersistentListener(tester, "CopyLine", "ShowItem_Key");
 
             Button testOn = Build.Make<Button>(menu, "TestON");
             foreach (GameObject tool in new[] { chapter, scenes, items, tester.gameObject })
@@ -67,13 +68,9 @@ namespace Host
         }
     }
 
-    /// <summary>Plays the editor menu items that call HelpTest's static tools: screenshot, reset of the saved data, and action strings to the clipboard ("Action_param" or two joined by "#").</summary>
+    /// <summary>Plays the editor menu items that copy action strings to the clipboard through HelpTest ("Action_param" or two joined by "#").</summary>
     class TesterMenu : MonoBehaviour
     {
-        public void ScreenShot() => HelpTest.SaveScreenShoot();
-
-        public void ResetSaves() => HelpTest.ResetPlayerPrefs();
-
         public void CopyAction(string actions) => Copy(actions, HelpTest.ActionToClipBoard, HelpTest.ActionToClipBoard);
 
         public void CopyLine(string actions) => Copy(actions, HelpTest.ActionToClipBoardEmpty, HelpTest.ActionToClipBoardEmpty);
