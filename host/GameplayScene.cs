@@ -36,6 +36,8 @@ namespace Host
                     Build.Make(panel, "HolderTexBox/" + part);
                 StoryStage.Clip(panel, "IsOpen=True", box.gameObject, "AnimScaleFinish");
             }
+            // The shared text box's panel: the code shows and hides it through its CanvasGroup.
+            Build.Make(talk, "Actor_Text", typeof(ShownWhenClosed));
             Build.Make(talk, "Actor_Text/Name", typeof(Text));
             Build.Make<Text>(talk, "Actor_Text/Name/Text");
             foreach (string hand in new[] { "mala", "velika" })
@@ -121,8 +123,11 @@ namespace Host
             call.inCallPhone = Build.Make(phone, "Phone/InCall");
             call.callPhone = Build.Make(phone, "Phone/Call");
             Build.Make(phone, "Phone/Name", typeof(Text), typeof(ActorNameForPhones)).GetComponent<ActorNameForPhones>().actorName = "Ana";
+            Build.Make(phone, "Phone/Text", typeof(Text), typeof(TextBoxShadow));
             foreach (GameObject panel in new[] { chat, phone })
                 Build.Make(panel, "Phone", typeof(Animator));
+            // The call screen is closed until its "Phone" action opens it.
+            Build.Make(phone, "Phone", typeof(StartsClosed));
             GameObject background = Build.Make(prefabs, "Panel");
             Build.Make(background, "Background", typeof(Animator));
             Build.Make(background, "Background/Image1/Sentinel1");
@@ -171,10 +176,10 @@ namespace Host
             TestTools(canvas);
         }
 
-        /// <summary>A choice panel with its four answer buttons, each handing itself to the choose method.</summary>
+        /// <summary>A choice panel, closed until a choice opens it, with its four answer buttons, each handing itself to the choose method.</summary>
         static GameObject Choices(GameObject talk, string name, StoryManager story, string choose, List<GameObject> buttons, GameObject app)
         {
-            GameObject panel = Build.Make(talk, name, typeof(ChoiceClip));
+            GameObject panel = Build.Make(talk, name, typeof(ChoiceClip), typeof(Animator), typeof(StartsClosed));
             Build.Make(panel, "TextHolder/PositionTexBox");
             StoryStage.Clip(panel, "IsOpen=True", panel, "ChoserAnima", 1, 0f);
             StoryStage.Clip(panel, "IsOpen=False", panel, "ChoserAnima", 2, 0f);
@@ -232,11 +237,5 @@ namespace Host
             Animator animator = obj.GetComponent<Animator>() ?? obj.AddComponent<Animator>();
             EngineHost.OnAnimatorParameter(animator, parameter, delay, target, method, argument);
         }
-    }
-
-    /// <summary>Plays the choice panel clip's part that tells StoryManager how far the panel is (1 opening, 2 closing, 0 still).</summary>
-    class ChoiceClip : MonoBehaviour
-    {
-        void ChoserAnima(int state) => GlobalVariables.isChoserAnima = state;
     }
 }

@@ -27,8 +27,9 @@ namespace Host
             Animator chapters = Panel(canvas, "Chapters");
             Animator options = Panel(canvas, "Options");
             Animator faq = Panel(canvas, "Options/FAQ");
-            // Active from the start: its Awake subscribes to failed purchases.
+            // Active from the start, closed: its Awake subscribes to failed purchases.
             Animator popUp = Build.Make<Animator>(canvas, "PopUp");
+            popUp.gameObject.AddComponent<StartsClosed>();
 
             GameObject main = Build.Make(canvas, "MainMenu", typeof(Language_MainMenu));
             Wire(main.GetComponent<Language_MainMenu>(), "removeAds=RemoveAds/Text restore=Restore/Text");

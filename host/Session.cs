@@ -43,6 +43,7 @@ namespace Host
                 case "click":
                     GameObject target = GameObject.Find(arg);
                     if (target == null) return "no active object " + arg + "\n";
+                    if (!Open(target.transform)) return "closed panel " + arg + "\n";
                     Deliver(() => Tap(target));
                     break;
                 case "type":
@@ -98,7 +99,10 @@ namespace Host
         {
             EngineHost.Run(seconds);
             var report = new StringBuilder();
-            foreach (Text text in ActiveTexts())
+            List<Text> texts = ActiveTexts().ToList();
+            // A text that was hidden shows again as a change.
+            foreach (Text hidden in seen.Keys.Except(texts).ToList()) seen.Remove(hidden);
+            foreach (Text text in texts)
             {
                 if (seen.TryGetValue(text, out string old) && old == text.text) continue;
                 seen[text] = text.text;
@@ -122,13 +126,19 @@ namespace Host
             return report.ToString();
         }
 
-        /// <summary>The texts a player sees: active, enabled and not under a faded-out CanvasGroup.</summary>
+        /// <summary>The texts a player sees: active, enabled, not under a faded-out CanvasGroup or a closed panel.</summary>
         static IEnumerable<Text> ActiveTexts() =>
             EngineHost.AllObjects().Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<Text>())
                 .Where(t => t.enabled && Visible(t.transform));
 
         static bool Visible(Transform t) =>
-            t == null || t.GetComponents<CanvasGroup>().All(g => !g.enabled || g.alpha > 0f) && Visible(t.parent);
+            t == null || t.GetComponents<CanvasGroup>().All(g => !g.enabled || g.alpha > 0f) && !Closed(t) && Visible(t.parent);
+
+        /// <summary>Not under a closed panel.</summary>
+        static bool Open(Transform t) => t == null || !Closed(t) && Open(t.parent);
+
+        /// <summary>A panel whose animator is closed (its "IsOpen" false), unless its close clip leaves it shown.</summary>
+        static bool Closed(Transform t) => t.GetComponent<ShownWhenClosed>() == null && t.GetComponents<Animator>().Any(EngineHost.Closed);
 
         public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
     }

@@ -34,7 +34,7 @@ namespace Tests
             using GameRun run = Menu();
             Assert.True(IsOpen("StartLanguage"));
             string shown = run.Do("click Canvas/StartLanguage/_ar");
-            Assert.Contains("Canvas/StartLanguage/Text: " + Fix("اختر لغة القصة:", false, false), shown);
+            Assert.Equal(Fix("اختر لغة القصة:", false, false), Label("Canvas/StartLanguage/Text").text);
             Assert.Contains("Canvas/InsertName/Text: " + Fix("أدخل الاسم:", false, false), shown);
             Assert.Contains("Canvas/MainMenu/RemoveAds/Text: " + Fix("إزالة الإعلانات", false, false) + "\n$1.99", shown);
             Assert.Equal("FallBack", Label("Canvas/MainMenu/RemoveAds/Text").font.name);
@@ -69,7 +69,7 @@ namespace Tests
             Assert.False(Find("Canvas/Chapters/ChapterPreview/Play"));
             Assert.Contains("Canvas/PopUp/Text: Complete all previous chapters!", run.Do("click Canvas/Chapters/ChapterPreview/Image"));
 
-            run.Do("click " + Cells + "Chapter_teenStory");
+            run.Do("click Canvas/PopUp/ClosePrevious", "click Canvas/MainMenu/PlayBtn", "click " + Cells + "Chapter_teenStory");
             Assert.Equal(new[] { "https://example.com/another-story" }, EngineHost.OpenedUrls);
 
             run.Do("click Canvas/Chapters/SeasonMenu/Season2");
@@ -166,7 +166,7 @@ namespace Tests
             Assert.Equal("Chapter 1", Label("Canvas/Chapters/ChapterPreview/Number").text);
 
             Assert.False(PlayerPrefs.HasKey("shownPromo"));
-            run.Do("click Canvas/StartLanguage/_eng", "click Canvas/InsertName/OK");
+            run.Do("click Canvas/MainMenu/OptionsButton", "click Canvas/Options/SetName", "click Canvas/InsertName/OK");
             Assert.Equal(1, PlayerPrefs.GetInt("shownPromo"));
             Assert.Equal("EditorCharacter", SceneManager.GetActiveScene().name);
         }

@@ -164,7 +164,7 @@ namespace Tests
             Assert.Contains("Messages/MessageOther(Clone): Where are you?", shown);
             Assert.Contains("Messages/MessageMe(Clone): On my way!", shown);
             Assert.Null(Find(Talk + "ActorHolder/Actor_Chat_Sms/Phone/Messages/MessageOther(Clone)").GetComponent<TextBoxShadow>());
-            Next(run);
+            Assert.Contains("Actor_Ana_Phone/Phone/Text: Hello? Can you hear me?", Next(run));
             Assert.True(Find(Talk + "ActorHolder/Actor_Ana_Phone/Phone/InCall"));
             Assert.False(Find(Talk + "ActorHolder/Actor_Ana_Phone/Phone/Call"));
 

@@ -48,7 +48,7 @@ namespace UnityEngine
     /// Keeps its parameters and plays no clips; EngineHost.OnAnimatorParameter turns settings into messages.
     public sealed class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         public void SetTrigger(string name) => Set(name, true);
         public void SetBool(string name, bool value) => Set(name, value);

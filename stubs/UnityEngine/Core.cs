@@ -83,7 +83,18 @@ namespace UnityEngine
 
     public static class GUIUtility
     {
-        public static string systemCopyBuffer { get; set; } = "";
+        static string copyBuffer = "";
+
+        /// What is copied is logged; nothing reaches a device clipboard.
+        public static string systemCopyBuffer
+        {
+            get => copyBuffer;
+            set
+            {
+                copyBuffer = value;
+                Debug.Log("GUIUtility.systemCopyBuffer " + value);
+            }
+        }
     }
 
     public static class ScreenCapture

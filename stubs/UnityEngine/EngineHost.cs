@@ -52,6 +52,9 @@ namespace UnityEngine
         public static void OnAnimatorParameter(Animator animator, string parameter, float delay, GameObject target, string method, object argument = null)
             => clipEvents.Add((animator, parameter, delay, target, method, argument));
 
+        /// The animator's "IsOpen" was set false: the closed state, which in Unity's clips hides the panel.
+        public static bool Closed(Animator animator) => animator.parameters.TryGetValue("IsOpen", out object open) && open is false;
+
         /// Runs one frame: pending scene load, Starts, invokes, Update, coroutines, LateUpdate, end of frame, destroys.
         public static void Frame()
         {
