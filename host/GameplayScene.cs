@@ -55,7 +55,7 @@ namespace Host
             story.choiceserQuest = Choices(talk, "ChoiceserQuest", story, "ChoseAnswerQuest", story.listBtnAnswersQuest, app);
             Build.Make<Text>(talk, "ChapterName/Holder/Text");
 
-            // The extras the actions show or move (each found by path, so active from the start).
+            // The extras the actions show or move; those only ever shown start hidden.
             MomentHolder moments = Build.Make<MomentHolder>(talk, "Moments");
             moments.enableNextLine = next.gameObject;
             moments.continueStory = Build.Make(talk, "ContinueStory", typeof(Button));
@@ -68,6 +68,8 @@ namespace Host
             Build.Make<ParticleSystem>(talk, "Particle/Sparks");
             foreach (string shown in new[] { "BasketballMoving/Ball", "PaperFlaying", "FoundPhoto", "FoundItem", "FoundItem2", "Unconscious", "ShowItem", "Flower_Pedro", "Me_Steven" })
                 Build.Make(talk, shown, typeof(Animator));
+            foreach (string hidden in new[] { "PaperFlaying", "FoundPhoto", "FoundItem", "FoundItem2", "Unconscious", "Flower_Pedro", "Me_Steven" })
+                talk.transform.Find(hidden).gameObject.SetActive(false);
             LAconcert concert = Build.Make<LAconcert>(talk, "Concert");
             concert.john = Build.Make(talk, "Concert/John");
             concert.tyler = Build.Make(talk, "Concert/Tyler");

@@ -186,11 +186,19 @@ namespace Tests
             Assert.True(Find(Talk + "Concert/John") && Find(Talk + "Concert/Tyler"));
             Assert.True(Find(Talk + "BasketballMoving/Ball").GetComponent<Animator>().GetBool("Fly"));
 
-            Next(run, 2);
+            Next(run);
+            Assert.True(Find(Talk + "PaperFlaying") && Find(Talk + "Unconscious"));
+            Assert.False(Find(Talk + "BasketballMoving") || Find(Talk + "ShowItem"));
+            run.Do("click " + Talk + "ButtonEOL");
+            Next(run);
+            // The speakers hidden on the line before are shown again, Steven behind them.
+            Assert.Equal("Me_Steven", talk.GetChild(0).name);
+            Assert.True(Find(Talk + "ShowItem"));
             Assert.True(Find(Talk + "Particle/Sparks").GetComponent<ParticleSystem>().isEmitting);
             Assert.False(Find("CanvasBack/Panel/Background/Image1/Sentinel1"));
             Next(run);
             Assert.True(Find("Actors/Me/Me/Bow") && Find("Actors/Hiro/Hiro/Helmet") && Find("Actors/Me/Me/Clothes/3"));
+            Assert.True(Find(Talk + "BasketballMoving/Ball") && Find("CanvasBack/Panel/Background/Image1/Sentinel2"));
             Assert.False(Find("Actors/Me/Me/Clothes/1"));
             Assert.Equal("3", PlayerPrefs.GetString("AvatartClothesType"));
         }

@@ -100,9 +100,8 @@ namespace TemplateStory
                 actorChild.localPosition = new Vector3(0, 50, 0);
             }
 
-            // GameObject.Find returns null when the object is missing, so reading .transform
-            // throws before the null check can help.
-            Transform actorTextTransform = GameObject.Find("Canvas/Panel/Talk/Actor_Text").transform;
+            GameObject actorText = GameObject.Find("Canvas/Panel/Talk/Actor_Text");
+            Transform actorTextTransform = actorText != null ? actorText.transform : null;
             if (actorTextTransform != null)
             {
                 _storyManager._textBox.SetPosition(actorTextTransform);
@@ -433,9 +432,8 @@ namespace TemplateStory
         }
         public GameObject GetActorForTextBox()
         {
-            // Returns null when the key "Actor_Text" is missing, and then the CanvasGroup access
-            // throws.
-            GameObject actorHolder = GetActor("Actor_Text");
+            // The "Text" actor is the Actor_Text panel (actors are keyed by story key).
+            GameObject actorHolder = GetActor("Text");
             actorHolder.GetComponent<CanvasGroup>().alpha = 1;
             actorHolder.GetComponent<CanvasGroup>().blocksRaycasts = true;
             actorHolder.GetComponent<CanvasGroup>().interactable = true;
@@ -623,11 +621,11 @@ namespace TemplateStory
 
         public void ClockSet(int h, int min)
         {
-            Transform currActor = GetCurrentActor().transform;
-            Transform clock = currActor.Find("HolderTexBox/Image/Shadow/Clock");
+            GameObject currActor = GetCurrentActor();
+            Transform clock = currActor != null ? currActor.transform.Find("HolderTexBox/Image/Shadow/Clock") : null;
             if (clock == null)
             {
-                // When the current actor has no clock, the running sweep stops.
+                // When no actor is shown or the current one has no clock, the running sweep stops.
                 StopCoroutine("AnimaClock");
                 return;
             }
@@ -712,9 +710,8 @@ namespace TemplateStory
             switch (animMode)
             {
                 case "Move":
-                    // A "Me_<actor>" object must exist and be active, or Find returns null and
-                    // this throws.
-                    GameObject.Find("Canvas/Panel/Talk/Me_" + actor).SetActive(true);
+                    // A "Me_<actor>" object must exist under Talk; it may be inactive.
+                    GameObject.Find("Canvas/Panel/Talk").transform.Find("Me_" + actor).gameObject.SetActive(true);
                     GameObject.Find("Canvas/Panel/Talk/Me_" + actor).transform.SetAsLastSibling();
                     break;
                 case "Kiss":
@@ -757,8 +754,7 @@ namespace TemplateStory
                 }
                 else
                 {
-                    // Throws when no Flower_Pedro object is active.
-                    GameObject.Find("Canvas/Panel/Talk/Flower_Pedro").SetActive(false);
+                    GameObject.Find("Canvas/Panel/Talk").transform.Find("Flower_Pedro").gameObject.SetActive(false);
                 }
             }
             else
@@ -789,7 +785,7 @@ namespace TemplateStory
         //A funkcija pokrece animaciju cveca
         public void FlowerAnimation()
         {
-            GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).SetActive(true); ;
+            GameObject.Find("Canvas/Panel/Talk").transform.Find("Flower_" + actor).gameObject.SetActive(true); ;
             GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).transform.SetAsLastSibling();
         }
 

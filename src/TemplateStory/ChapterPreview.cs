@@ -20,7 +20,7 @@ namespace TemplateStory
 
         private void Awake()
         {
-            if (instance != null) { Destroy(this); }
+            if (instance != null) { Destroy(this); return; }
             instance = this;
 
             dicSpriteChapterThumb = new Dictionary<string, Sprite>();

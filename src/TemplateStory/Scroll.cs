@@ -250,7 +250,7 @@ namespace TemplateStory
             Debug.Log("ScrollToPosition : " + tempNameScrollTo);
 
             int index = -1;
-            int.TryParse(tempNameScrollTo, out index);
+            if (!int.TryParse(tempNameScrollTo, out index)) index = -1;
 
             if (season == 2) {
                 // Season 2 items start at 21, so the index is made relative to the season.

@@ -478,11 +478,11 @@ namespace TemplateStory
 
         public void ShowChapterName()
         {
-            GameObject prolog = GameObject.Find("Canvas/Panel/Talk/PrologHolder/BackgroundProlog");
+            GameObject prolog = GameObject.Find("Canvas/Panel/Talk").transform.Find("PrologHolder/BackgroundProlog").gameObject;
             prolog.SetActive(true);
 
 
-            GameObject chapterName = GameObject.Find("Canvas/Panel/Talk/ChapterName");
+            GameObject chapterName = GameObject.Find("Canvas/Panel/Talk").transform.Find("ChapterName").gameObject;
             chapterName.SetActive(true);
 
             // The chapter name is looked up by the current language key; a chapter without that
@@ -518,7 +518,7 @@ namespace TemplateStory
 
         public void BallSetActive(string active)
         {
-            GameObject ball = GameObject.Find("Canvas/Panel/Talk/BasketballMoving");
+            GameObject ball = GameObject.Find("Canvas/Panel/Talk").transform.Find("BasketballMoving").gameObject;
             ball.SetActive(active == "On" ? true : false);
 
 
@@ -526,38 +526,38 @@ namespace TemplateStory
         
         public void PaperAnimation()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk/PaperFlaying");
+            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("PaperFlaying").gameObject;
             paper.SetActive(true);
         }
         
         public void PhotoAnimation()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk/FoundPhoto");
+            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundPhoto").gameObject;
             paper.SetActive(true);
         }
         
         public void FoundItem()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk/FoundItem");
+            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem").gameObject;
             paper.SetActive(true);
         }
         
         public void FoundItem2()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk/FoundItem2");
+            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem2").gameObject;
             paper.SetActive(true);
         }
         
         public void UnconsciousAnimation()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk/Unconscious");
+            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("Unconscious").gameObject;
             paper.SetActive(true);
         }
 
         public void MomentAnimation()
         {
-            // GameObject.Find only finds active objects, so these animation objects must be active
-            // in the hierarchy to be found; one that is already inactive gives a null reference.
+            // GameObject.Find only finds active objects, so an inactive "Moment" gives a null
+            // reference.
             GameObject paper = GameObject.Find("Moment");
             paper.SetActive(true);
         }
@@ -569,7 +569,7 @@ namespace TemplateStory
         
         public void MomentAnimationShare()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk/MomentShare");
+            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("MomentShare").gameObject;
             paper.SetActive(true);
         }
 
@@ -598,22 +598,22 @@ namespace TemplateStory
             // The animal name is set before the mini game is turned on, so its own startup can
             // already read it.
             MiniGameInScene.animalName = animalName;
-            GameObject miniGame = GameObject.Find("Canvas/Panel/Talk/MiniGame");
+            GameObject miniGame = GameObject.Find("Canvas/Panel/Talk").transform.Find("MiniGame").gameObject;
             miniGame.SetActive(true);
         }
 
         
         public void Sentinel(string active)
         {
-            GameObject sentinel = GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel1");
+            GameObject sentinel = GameObject.Find("CanvasBack/Panel/Background/Image1").transform.Find("Sentinel1").gameObject;
             sentinel.SetActive(active == "On" ? true : false);
-            sentinel = GameObject.Find("CanvasBack/Panel/Background/Image1/Sentinel2");
+            sentinel = GameObject.Find("CanvasBack/Panel/Background/Image1").transform.Find("Sentinel2").gameObject;
             sentinel.SetActive(active == "On" ? true : false);
         }
         
         public void ShowItem(string active)
         {
-            GameObject showItem = GameObject.Find("Canvas/Panel/Talk/ShowItem");
+            GameObject showItem = GameObject.Find("Canvas/Panel/Talk").transform.Find("ShowItem").gameObject;
             showItem.SetActive(active == "On" ? true : false);
         }
 
