@@ -24,9 +24,8 @@ public class ActorCreator : MonoBehaviour
         Vector3 position = new Vector3(0f, -1.6f, 0f);
         for (int i = 0; i < actors.Count; i++)
         {
-            // Instantiating a new GameObject clones it, so the template object also stays in the
-            // scene root.
-            newActor = Instantiate(new GameObject(), transform, false);
+            newActor = new GameObject();
+            newActor.transform.SetParent(transform, false);
             newActor.name = actors[i].name;
             newActor.transform.localPosition = Vector3.zero;
             newActor = Instantiate(actors[i].actor, newActor.transform, false);

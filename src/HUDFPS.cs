@@ -36,9 +36,9 @@ public class HUDFPS : MonoBehaviour
     {
 
         timeleft -= Time.deltaTime;
-        // Sums instantaneous rates, not frames, so the average ignores frame length; at timeScale
-        // 0 nothing is added while frames still counts up.
-        accum += Time.timeScale / Time.deltaTime;
+        // Sums instantaneous rates, not frames, so the average ignores frame length; the real
+        // frame time keeps the rate a number while timeScale is 0.
+        accum += 1f / Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

@@ -19,10 +19,12 @@ public class InternetManager : MonoBehaviour
 
     private void Awake()
     {
-        // A second instance only removes the component, and the assignment below still replaces
-        // the static reference with it.
+        // A second instance only removes the component and leaves the static reference as it is.
         if (instance != null)
+        {
             Destroy(this);
+            return;
+        }
 
         instance = this;
     }
@@ -72,7 +74,7 @@ public class InternetManager : MonoBehaviour
                 Debug.Log("No Internet");
                 hasInternet = false;
             }
-            
+            www.Dispose();
 
             // Players who bought ad removal never see the panel.
             if (PlayerPrefs.GetInt("RemoveAds", 0) != 0)

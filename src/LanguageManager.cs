@@ -13,8 +13,8 @@ public class LanguageManager : MonoBehaviour
 {
     public static string chosenLanguage = "_eng";
     /// <summary>
-    /// Codes are matched with Contains on these strings, so an empty or partial code such as "_c"
-    /// also matches.
+    /// Codes are matched with Contains on these strings, so a partial code such as "_c" also
+    /// matches; an empty code (no language chosen yet) keeps the regular font.
     /// </summary>
     public static string badLanguages = "_ch_jp_ar_ir";
     public static string badLanguages2 = "_ko";
@@ -297,6 +297,13 @@ public class LanguageManager : MonoBehaviour
 
                 purchaseFailed = ArabicSupport.ArabicFixer.Fix(purchaseFailed, false, false);
 
+                //Internet panel
+                adsQuestion = ArabicSupport.ArabicFixer.Fix(adsQuestion, false, false);
+                yesContinue = ArabicSupport.ArabicFixer.Fix(yesContinue, false, false);
+                noExit = ArabicSupport.ArabicFixer.Fix(noExit, false, false);
+                noInternet = ArabicSupport.ArabicFixer.Fix(noInternet, false, false);
+                exit = ArabicSupport.ArabicFixer.Fix(exit, false, false);
+
                 //Ad panel
                 adQuestion = ArabicSupport.ArabicFixer.Fix(adQuestion, false, false);
                 adAnswer1 = ArabicSupport.ArabicFixer.Fix(adAnswer1, false, false);
@@ -312,11 +319,11 @@ public class LanguageManager : MonoBehaviour
         Font retFont = myFont;
         // Contains means a code like "_ch" picks the fallback font, and Korean gets its own font;
         // others keep the text's original font.
-        if (badLanguages.Contains(chosenLanguage))
+        if (chosenLanguage != string.Empty && badLanguages.Contains(chosenLanguage))
         {
             retFont = fallBackFont;
         }
-        else if (badLanguages2.Contains(chosenLanguage))
+        else if (chosenLanguage != string.Empty && badLanguages2.Contains(chosenLanguage))
         {
             retFont = koreanFont;
         }

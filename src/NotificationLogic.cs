@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
@@ -181,9 +182,9 @@ public class NotificationLogic : MonoBehaviour
         else
         {
             SendNotification("chapter" + chapterName, GetChapterDurationInSeconds(chapterName));            
-            // The start time is stored as a culture-formatted local time string, and
-            // GetChapterTime parses it back with DateTime.Parse.
-            PlayerPrefs.SetString(time, DateTime.Now.ToString());
+            // The start time is stored in the round-trip format, whatever the device's culture,
+            // and GetChapterTime parses it back with the same culture-independent rules.
+            PlayerPrefs.SetString(time, DateTime.Now.ToString("o", CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
         }
     }
@@ -198,7 +199,7 @@ public class NotificationLogic : MonoBehaviour
         if (PlayerPrefs.HasKey(time))
         {
             string s = PlayerPrefs.GetString(time);
-            DateTime vraceno = DateTime.Parse(s);
+            DateTime vraceno = DateTime.Parse(s, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
             return vraceno;
         }
         SetChapterTime(chapterName);

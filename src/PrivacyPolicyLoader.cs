@@ -22,10 +22,12 @@ public class PrivacyPolicyLoader : MonoBehaviour {
 
     private void Awake()
     {
-        // A second loader destroys its own GameObject, but instance is still reassigned to it
-        // after that.
+        // A second loader destroys its own GameObject and leaves instance as it is.
         if (instance != null)
+        {
             Destroy(gameObject);
+            return;
+        }
         instance = this;
     }
 

@@ -35,7 +35,7 @@ public class SceneCreator : MonoBehaviour
 
     private void Awake()
     {
-        if (instance != null) { Destroy(this); }
+        if (instance != null) { Destroy(this); return; }
         instance = this;
     }
 
@@ -62,6 +62,8 @@ public class SceneCreator : MonoBehaviour
             {
                 sceneIndexes = new Dictionary<string, int>();
             }
+            // Each chapter has its own scene list, whose names may repeat another chapter's.
+            sceneIndexes.Clear();
             for (int i = 0; i < allScenes[currentChapter].scenes.Count; i++)
             {
                 if (!sceneIndexes.ContainsKey(allScenes[currentChapter].scenes[i].name))
@@ -160,6 +162,7 @@ public class SceneCreator : MonoBehaviour
                 actor.name = scene.actors[i].name;
                 actor.transform.localPosition = new Vector3(0, 0, 0);
                 actor = Instantiate(scene.actors[i].GetActor(), actor.transform, false);
+                actor.name = actor.name.Replace("(Clone)", string.Empty);
                 actor.transform.localPosition = scene.actors[i].GetPosition();
             }
         }

@@ -240,6 +240,7 @@ public class SoundManager : MonoBehaviour
         PlayerPrefs.SetInt("SoundOn", 0);
         PlayerPrefs.Save();
         CheckBackgroundMusic();
+        StopAllEffect();
     }
     /// <summary>
     /// The same order as SoundOff: flag first, then persist, then refresh.
@@ -466,6 +467,9 @@ public class SoundManager : MonoBehaviour
             case "Bell":
                 StopBell();
                 break;
+            case "Money":
+                StopMoney();
+                break;
 
             case "Calling":
                 StopCalling();
@@ -598,7 +602,8 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Called on every scene load. Add any effect here that has to end when the scene changes.
+    /// Called on every scene load and when sound is switched off. Add any effect here that has to
+    /// end when the scene changes.
     /// </summary>
     public static void StopAllEffect()
     {
@@ -1102,12 +1107,12 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stop is also gated by soundOn, so with sound off this call does nothing. Sources silenced by
-    /// SoundOff are only the Canvas and Panel ones, which CheckBackgroundMusic disables.
+    /// Stop is not gated by soundOn, so an effect still playing when sound was switched off can be
+    /// stopped. SoundOff disables the Canvas and Panel music sources and stops the looping effects.
     /// </summary>
     public static void StopOnObject(GameObject childSource)
     {
-        if (childSource.GetComponent<AudioSource>() != null && soundOn)
+        if (childSource.GetComponent<AudioSource>() != null)
         {
             childSource.GetComponent<AudioSource>().Stop();
         }

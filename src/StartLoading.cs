@@ -77,7 +77,7 @@ public class StartLoading : MonoBehaviour {
         float percentage;
         float maxTime;
         if (InternetManager.instance.HasInternet()) {
-            // Each 0.01 s tick adds 0.01/time: for 2 s that is 200 ticks of 0.005 each.
+            // Each 0.01 s that passes adds 0.01/time: for 2 s that is 0.005 per 0.01 s.
             percentage = 1f / (inAppTime / 0.01f);
             maxTime = inAppTime;
         } else {
@@ -86,9 +86,9 @@ public class StartLoading : MonoBehaviour {
         }
 
         while (currentTime < maxTime) {
-            yield return new WaitForSeconds(0.01f);
-            currentTime += 0.01f;
-            loadingBarInApp.value += percentage;
+            yield return null;
+            currentTime += Time.deltaTime;
+            loadingBarInApp.value += percentage * Time.deltaTime / 0.01f;
         }
 
         useLongTimeAd = InternetManager.instance.HasInternet();
@@ -120,9 +120,9 @@ public class StartLoading : MonoBehaviour {
         }
 
         while (currentTime < maxTime) {
-            yield return new WaitForSeconds(0.01f);
-            currentTime += 0.01f;
-            loadingBarStartAd.value += percentage;
+            yield return null;
+            currentTime += Time.deltaTime;
+            loadingBarStartAd.value += percentage * Time.deltaTime / 0.01f;
         }
 
         StartCoroutine(LoadScene());

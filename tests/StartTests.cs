@@ -17,6 +17,7 @@ namespace Tests
             using var run = new GameRun();
             run.Start();
             Assert.False(GameObject.Find("Canvas/LogoHolder/Logo"));
+            Assert.Equal(1f, Bar("BarInApp"), 3);
             string shown = run.Do("wait 4");
             Assert.Contains("Canvas/StartAd/Question: I bet you look even better without the dress...", shown);
             Assert.Contains("Canvas/StartAd/Download: Download now", shown);
@@ -39,6 +40,8 @@ namespace Tests
             Assert.Contains("Canvas/StartAd/Download: " + ArabicSupport.ArabicFixer.Fix("نزّل الآن", false, false), shown);
             run.Do("click Canvas/StartAd/Close");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            shown = run.Do("offline", "wait 6");
+            Assert.Contains("Canvas/NoInternetPanel(Clone)/Exit/Text: " + ArabicSupport.ArabicFixer.Fix("الخروج من التطبيق", false, false), shown);
         }
 
         [Fact]

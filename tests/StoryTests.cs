@@ -1,6 +1,7 @@
 // Jobs 5, 6, 7, 12 and 16: the story played from the main menu's play button, its end menu with the
 // unlock timer, save and resume, the moment's share and the story's extras.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TemplateStory;
@@ -120,11 +121,17 @@ namespace Tests
             using var run = new GameRun();
             run.Start(At(0, 4));
             Play(run);
+            // The device's language changes between storing the chapter's start and reading it back.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
             string shown = Next(run, 3);
+            CultureInfo.CurrentCulture = culture;
             Assert.Equal("EndMenu", SceneManager.GetActiveScene().name);
             Assert.Contains("ButtonEmptyEnd/Chapter/TextLock: Chapter 2", shown);
             Assert.Contains("ButtonEmptyEnd/Slider/TextTime: 10 s", shown);
             Assert.Contains(EngineHost.AndroidCalls, c => c.EndsWith("currentActivity.sendNotification(Chapter unlocked., 10, 1112332)"));
+            run.Do("wait 2");
+            Assert.Equal((int)GlobalEnum.ChapterStatus.FreeToUnlock, PlayerPrefs.GetInt("ChapterStatus_1"));
 
             PlayerPrefs.SetString("Notify_Time_Chapter_2", DateTime.Now.AddSeconds(-20).ToString());
             run.Do("wait 2");
@@ -172,6 +179,12 @@ namespace Tests
             run.Do("click " + Talk + "MiniGame/Fire", "wait 2");
             Assert.False(Find(Talk + "MiniGame"));
             Assert.Equal("Hours pass...", Line);
+            // The options' sound toggle while the clock ticks.
+            AudioSource clock = Find("SoundManager/Clock").GetComponent<AudioSource>();
+            Assert.True(clock.isPlaying);
+            SoundManager.SoundSwitch();
+            Assert.False(clock.isPlaying);
+            SoundManager.SoundSwitch();
             Transform hand = Find(Talk + "Actor_Narator_Clock/HolderTexBox/Image/Shadow/Clock/velika").transform;
             Quaternion before = hand.localRotation;
             run.Do("wait 1");

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Networking.UnityWebRequest (engine not available here): touches no network; online (EngineHost.Online) it succeeds with an empty answer, offline it fails with a connection error.
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         public string url;
 
@@ -18,6 +18,11 @@ namespace UnityEngine.Networking
         {
             error = EngineHost.Online ? null : "Cannot resolve destination host";
             return new UnityWebRequestAsyncOperation { webRequest = this, isDone = true, progress = 1f };
+        }
+
+        /// Holds nothing native here.
+        public void Dispose()
+        {
         }
     }
 

@@ -7,6 +7,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => EngineHost.FrameTime * EngineHost.timeScale;
+        public static float unscaledDeltaTime => EngineHost.FrameTime;
         public static float timeScale { get => EngineHost.timeScale; set => EngineHost.timeScale = value; }
     }
 
