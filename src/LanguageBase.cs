@@ -6,12 +6,12 @@ using UnityEngine.UI;
 /// Pairs a Text with the font it had at creation, so a language change can always go back to the
 /// original font.
 /// </summary>
-public class TextSturuktua
+public class TextStructura
 {
     public Text textGUI;
     public Font fontStart;
 
-    public TextSturuktua(Text txt)
+    public TextStructura(Text txt)
     {
         textGUI = txt;
         fontStart = textGUI.font;
@@ -31,7 +31,7 @@ public class TextSturuktua
 /// </summary>
 public abstract class LanguageBase : MonoBehaviour
 {
-    public List<TextSturuktua> listTextStructura;
+    public List<TextStructura> listTextStructura;
 
     public abstract void OnLanguageChange();
     protected abstract void SetList();
@@ -40,7 +40,7 @@ public abstract class LanguageBase : MonoBehaviour
     {
         if (listTextStructura == null)
         {
-            listTextStructura = new List<TextSturuktua>();
+            listTextStructura = new List<TextStructura>();
         }
     }
 
@@ -53,7 +53,7 @@ public abstract class LanguageBase : MonoBehaviour
             SetList();
         }
 
-        foreach (TextSturuktua ts in listTextStructura)
+        foreach (TextStructura ts in listTextStructura)
         {
             ts.SetFont();
         }

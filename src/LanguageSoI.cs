@@ -33,31 +33,31 @@ public class DataPopUpText
 /// </summary>
 internal static class Extensions
 {
-    public static Animator Animator(this GameObject getAnimaatora)
+    public static Animator Animator(this GameObject gameObject)
     {
-        return getAnimaatora.GetComponent<Animator>();
+        return gameObject.GetComponent<Animator>();
     }
-    public static TextMesh TextMesh(this GameObject getAnimaatora)
+    public static TextMesh TextMesh(this GameObject gameObject)
     {
-        return getAnimaatora.GetComponent<TextMesh>();
+        return gameObject.GetComponent<TextMesh>();
     }
-    public static SpriteRenderer SpriteRenderer(this GameObject getAnimaatora)
+    public static SpriteRenderer SpriteRenderer(this GameObject gameObject)
     {
-        return getAnimaatora.GetComponent<SpriteRenderer>();
+        return gameObject.GetComponent<SpriteRenderer>();
     }
 
     //---------------------------------
-    public static Animator Animator(this Transform getAnimaatora)
+    public static Animator Animator(this Transform transform)
     {
-        return getAnimaatora.GetComponent<Animator>();
+        return transform.GetComponent<Animator>();
     }
-    public static TextMesh TextMesh(this Transform getAnimaatora)
+    public static TextMesh TextMesh(this Transform transform)
     {
-        return getAnimaatora.GetComponent<TextMesh>();
+        return transform.GetComponent<TextMesh>();
     }
-    public static SpriteRenderer SpriteRenderer(this Transform getAnimaatora)
+    public static SpriteRenderer SpriteRenderer(this Transform transform)
     {
-        return getAnimaatora.GetComponent<SpriteRenderer>();
+        return transform.GetComponent<SpriteRenderer>();
     }
 }
 
@@ -78,11 +78,11 @@ public class Language_EditorCharacter : LanguageBase
         Inicijalizacija();
 
         Debug.Log("Awake");
-        listTextStructura.Add(new TextSturuktua(hairStyle));
-        listTextStructura.Add(new TextSturuktua(hairColor));
-        listTextStructura.Add(new TextSturuktua(hairAccessories));
-        listTextStructura.Add(new TextSturuktua(eyeColor));
-        listTextStructura.Add(new TextSturuktua(outfits));
+        listTextStructura.Add(new TextStructura(hairStyle));
+        listTextStructura.Add(new TextStructura(hairColor));
+        listTextStructura.Add(new TextStructura(hairAccessories));
+        listTextStructura.Add(new TextStructura(eyeColor));
+        listTextStructura.Add(new TextStructura(outfits));
     }
 
 
@@ -113,9 +113,9 @@ public class Language_EndMenu : LanguageBase
         Inicijalizacija();
 
         Debug.Log("Awake");
-        listTextStructura.Add(new TextSturuktua(end));
-        listTextStructura.Add(new TextSturuktua(moreGames));
-        listTextStructura.Add(new TextSturuktua(watchVideo));
+        listTextStructura.Add(new TextStructura(end));
+        listTextStructura.Add(new TextStructura(moreGames));
+        listTextStructura.Add(new TextStructura(watchVideo));
     }
 
 
@@ -136,7 +136,7 @@ public class Language_InsertName : LanguageBase
     protected override void SetList()
     {
         Inicijalizacija();
-        listTextStructura.Add(new TextSturuktua(insertName));
+        listTextStructura.Add(new TextStructura(insertName));
     }
 
     public override void OnLanguageChange()
@@ -155,8 +155,8 @@ public class Language_MainMenu : LanguageBase
     {
         Inicijalizacija();
 
-        listTextStructura.Add(new TextSturuktua(removeAds));
-        listTextStructura.Add(new TextSturuktua(restore));
+        listTextStructura.Add(new TextStructura(removeAds));
+        listTextStructura.Add(new TextStructura(restore));
     }
 
     public override void OnLanguageChange()

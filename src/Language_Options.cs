@@ -31,12 +31,12 @@ public class Language_Options : LanguageBase
     protected override void SetList(){
         // Dodajem u listu elemente koji se presecaju
         Inicijalizacija();
-        listTextStructura.Add(new TextSturuktua(languages));
-        listTextStructura.Add(new TextSturuktua(rate));        
-        listTextStructura.Add(new TextSturuktua(setName));
-        listTextStructura.Add(new TextSturuktua(sound));
-        listTextStructura.Add(new TextSturuktua(settings));
-        listTextStructura.Add(new TextSturuktua(report));
+        listTextStructura.Add(new TextStructura(languages));
+        listTextStructura.Add(new TextStructura(rate));        
+        listTextStructura.Add(new TextStructura(setName));
+        listTextStructura.Add(new TextStructura(sound));
+        listTextStructura.Add(new TextStructura(settings));
+        listTextStructura.Add(new TextStructura(report));
     }
 	
 	// GUI language change

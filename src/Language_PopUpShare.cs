@@ -13,7 +13,7 @@ public class Language_PopUpShare : LanguageBase
     protected override void SetList(){
         // Dodajem u listu elemente koji se presecaju
         Inicijalizacija();        
-        listTextStructura.Add(new TextSturuktua(btnShare));
+        listTextStructura.Add(new TextStructura(btnShare));
     }
 	
 	// GUI language change

@@ -10,8 +10,8 @@ public class Language_SeasonMenu : LanguageBase
     protected override void SetList(){
         // Dodajem u listu elemente koji se presecaju
         Inicijalizacija();
-        listTextStructura.Add(new TextSturuktua(season1));
-        listTextStructura.Add(new TextSturuktua(season2));
+        listTextStructura.Add(new TextStructura(season1));
+        listTextStructura.Add(new TextStructura(season2));
     }
 	
 	// GUI language change

@@ -11,7 +11,7 @@ public class Language_StartLanguage : LanguageBase
         protected override void SetList(){
                 // Dodajem u listu elemente koji se presecaju
                 Inicijalizacija();
-                listTextStructura.Add(new TextSturuktua(chooseLanguage));
+                listTextStructura.Add(new TextStructura(chooseLanguage));
         }
 	
         // GUI language change

@@ -25,7 +25,7 @@ namespace TemplateStory
         string lastActorName = string.Empty;
         Dictionary<string, GameObject> dicActors;
         MenuManager _menuManager;
-        Animator anim_backgound;
+        Animator anim_background;
         StoryManager _storyManager;
         GameObject actorCamera;
         /// <summary>
@@ -49,7 +49,7 @@ namespace TemplateStory
         public void InitializeActorManager()
         {
             _menuManager = GameObject.Find("Canvas").GetComponent<MenuManager>();
-            anim_backgound = GameObject.Find("CanvasBack/Panel/Background").GetComponent<Animator>();
+            anim_background = GameObject.Find("CanvasBack/Panel/Background").GetComponent<Animator>();
             _storyManager = GameObject.Find("Aplikacija").GetComponent<StoryManager>();
 
             actorCamera = GameObject.Find("Actor Camera");
@@ -445,23 +445,23 @@ namespace TemplateStory
             switch (GameObject.Find("CanvasBack").tag)
             {
                 case "Center":
-                    if (!anim_backgound.GetCurrentAnimatorStateInfo(0).IsName("Center"))
+                    if (!anim_background.GetCurrentAnimatorStateInfo(0).IsName("Center"))
                     {
-                        anim_backgound.SetTrigger("goCenter");
+                        anim_background.SetTrigger("goCenter");
                     }
                     break;
 
                 case "Left":
-                    if (!anim_backgound.GetCurrentAnimatorStateInfo(0).IsName("CenterToLeft"))
+                    if (!anim_background.GetCurrentAnimatorStateInfo(0).IsName("CenterToLeft"))
                     {
-                        anim_backgound.SetTrigger("goLeftCenter");
+                        anim_background.SetTrigger("goLeftCenter");
                     }
                     break;
 
                 case "Right":
-                    if (!anim_backgound.GetCurrentAnimatorStateInfo(0).IsName("CenterToRight"))
+                    if (!anim_background.GetCurrentAnimatorStateInfo(0).IsName("CenterToRight"))
                     {
-                        anim_backgound.SetTrigger("goRightCenter");
+                        anim_background.SetTrigger("goRightCenter");
                     }
                     break;
 
@@ -791,14 +791,14 @@ namespace TemplateStory
 
         public void SetBowMe(string active)
         {
-            ActorControl meWieponControl = GameObject.Find("Actors/Me/Me").GetComponent<ActorControl>();
-            meWieponControl.SetMeBowWepon(active);
+            ActorControl meWeaponControl = GameObject.Find("Actors/Me/Me").GetComponent<ActorControl>();
+            meWeaponControl.SetMeBowWepon(active);
         }
 
         public void SetHelmetHiro(string active)
         {
-            ActorControl meWieponControl = GameObject.Find("Actors/Hiro/Hiro").GetComponent<ActorControl>();
-            meWieponControl.SetHiroHelmet(active);
+            ActorControl hiroControl = GameObject.Find("Actors/Hiro/Hiro").GetComponent<ActorControl>();
+            hiroControl.SetHiroHelmet(active);
         }
 
     }

@@ -51,7 +51,7 @@ namespace TemplateStory
 			Debug.Log("--- TakeScreenShot : " +path);
 		}
 
-        public static void AddScirptToGuiELements(GameObject root)
+        public static void AddScriptToGuiElements(GameObject root)
         {
             foreach (Transform child in root.transform)
             {
@@ -65,7 +65,7 @@ namespace TemplateStory
                     childObject.AddComponent<ScrollBarDisableRotOfModel>();
                 }
 
-                AddScirptToGuiELements(childObject);
+                AddScriptToGuiElements(childObject);
             }
         }
 
@@ -174,7 +174,7 @@ namespace TemplateStory
             PlayerPrefs.SetInt("currentLine", 0);
             PlayerPrefs.Save();
 
-            RefereshTestStoryItemBtn(sceneIndex);
+            RefreshTestStoryItemBtn(sceneIndex);
         }
 
         public void SetNextSceneIndex(int index)
@@ -209,7 +209,7 @@ namespace TemplateStory
 
             chapBtn.GetComponentInChildren<Text>().text = ("Chapter " + (HelpTest.chapNum + 1).ToString());
 
-            RefereshTestBtnName();
+            RefreshTestBtnName();
         }
 
         public void PrevChapNum()
@@ -220,7 +220,7 @@ namespace TemplateStory
 
             chapBtn.GetComponentInChildren<Text>().text = ("Chapter " + (HelpTest.chapNum + 1).ToString());
 
-            RefereshTestBtnName();
+            RefreshTestBtnName();
         }
 
         private void Start()
@@ -235,11 +235,11 @@ namespace TemplateStory
                 chapBtn = GameObject.Find("Canvas/MainMenu/TestChapter").GetComponent<Button>();
                 chapBtn.transform.GetChild(0).GetComponent<Text>().text = ("Chapter " + (HelpTest.chapNum + 1).ToString());
 
-                RefereshTestBtnName();
+                RefreshTestBtnName();
             }
         }
 
-        private void RefereshTestBtnName()
+        private void RefreshTestBtnName()
         {
             var testCoshka_Root = GameObject.Find("Canvas/MainMenu/TestCoshka").transform;
             var chap = GlobalVariables.storyBook.listChapter[HelpTest.chapNum];
@@ -300,7 +300,7 @@ namespace TemplateStory
             return dicsShowStoryItem.ContainsKey(sceneName);
         }
 
-        private void RefereshTestStoryItemBtn(int sceneNum)
+        private void RefreshTestStoryItemBtn(int sceneNum)
         {
             var testBtn_Root = GameObject.Find("Canvas/MainMenu/TestCoshkaItems").transform;
 

@@ -261,7 +261,7 @@ namespace TemplateStory
                 float spacing = this.transform.GetComponent<HorizontalLayoutGroup>().spacing;
                 float startPos = this.transform.GetComponent<HorizontalLayoutGroup>().padding.left;
                 float posY = startPos;
-                float offsetChaptre = 0;
+                float offsetChapter = 0;
 
                 foreach (Transform temp in transform)
                 {
@@ -273,7 +273,7 @@ namespace TemplateStory
                         if (scrollitem.data.name != tempNameScrollTo) {
                             float sizeY = temp.GetComponent<RectTransform>().rect.width;//pronalazenje pozicije y
                             posY += sizeY + spacing;
-                            offsetChaptre = sizeY / 2;
+                            offsetChapter = sizeY / 2;
                         } else {
                             break;
                         }
@@ -285,7 +285,7 @@ namespace TemplateStory
                     }
                 }
 
-                float xposition = (posY + spacing - offsetChaptre / 2);
+                float xposition = (posY + spacing - offsetChapter / 2);
 
                 Debug.Log("ScrollToPositionY : " + xposition);
 

@@ -15,7 +15,7 @@ namespace TemplateStory
         public static Dictionary<string, Sprite> dicSpriteChapterThumb;
 
         Scroll scroll;
-        int seasonForCooroutine;
+        int seasonForCoroutine;
 
         /// <summary>
         /// Season numbers: 1 covers chapters up to 20 and 2 covers chapters above 20.
@@ -37,7 +37,7 @@ namespace TemplateStory
         {
             // Only the latest request runs, because a pending open is cancelled first.
             StopCoroutine("OpenScrollAfterCorutine");
-            seasonForCooroutine = season;
+            seasonForCoroutine = season;
             StartCoroutine("OpenScrollAfterCorutine", name);
         }
 
@@ -45,7 +45,7 @@ namespace TemplateStory
         {
             yield return new WaitForSeconds(GeneralGlobalVariables.timeForScrollRefresh);
 
-            OpenScroll(name, seasonForCooroutine);
+            OpenScroll(name, seasonForCoroutine);
         }
 
         public void OpenScroll(string name, int season)

@@ -373,7 +373,7 @@ namespace TemplateStory
 
         public void ChoseAnswerQuest(GameObject goBtn)
         {
-            List<ActionStory> actionStorieList = null;
+            List<ActionStory> actionStoryList = null;
             
             // The answer index is the button's place in the list, so list order must match the
             // answer order from the story book; a button not in the list records no answer but
@@ -381,7 +381,7 @@ namespace TemplateStory
             int answerId = listBtnAnswersQuest.IndexOf(goBtn);
             if (answerId >= 0)// safe guard
             {
-                actionStorieList = GlobalVariables.storyBook.SetAnswer(answerId);
+                actionStoryList = GlobalVariables.storyBook.SetAnswer(answerId);
             }
 
             // Puts the text box back under the parent saved in LateUpdate; if no choice animation
@@ -402,9 +402,9 @@ namespace TemplateStory
             StartStory();
 
 
-            if (actionStorieList != null)
+            if (actionStoryList != null)
             {
-                foreach (ActionStory action in actionStorieList)
+                foreach (ActionStory action in actionStoryList)
                 {
                     _actionManager.DoAction(action);
                 }
@@ -414,12 +414,12 @@ namespace TemplateStory
 
         public void ChoseAnswer(GameObject goBtn)
         {
-            List<ActionStory> actionStorieList =null;
+            List<ActionStory> actionStoryList =null;
 
             int answerId = listBtnAnswers.IndexOf(goBtn);
             if (answerId >= 0)// safe guard
             {
-                actionStorieList = GlobalVariables.storyBook.SetAnswer(answerId);
+                actionStoryList = GlobalVariables.storyBook.SetAnswer(answerId);
             }
 
             _textBox.transform.SetParent(oldChoiceserParent);
@@ -446,9 +446,9 @@ namespace TemplateStory
 
             StartStory();
 
-            if (actionStorieList != null)
+            if (actionStoryList != null)
             {
-                foreach (ActionStory action in actionStorieList)
+                foreach (ActionStory action in actionStoryList)
                 {
                     _actionManager.DoAction(action);
                 }
