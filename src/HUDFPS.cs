@@ -48,10 +48,10 @@ public class HUDFPS : MonoBehaviour
             // display two fractional digits (f2 format)
             var fps = accum / frames;
             // Example: accum 300 over 10 frames prints "30.00 FPS".
-            string format = string.Format("{0:F2} FPS", fps);
+            string fpsText = string.Format("{0:F2} FPS", fps);
             if (SceneManager.GetActiveScene().name != "Gameplay")
             {
-                format += "\n" + sceneName;
+                fpsText += "\n" + sceneName;
             }
             else//gameplay scene je aktivna
             {
@@ -59,11 +59,11 @@ public class HUDFPS : MonoBehaviour
                 // shows only the rate.
                 try
                 {
-                    format += "\n" + GlobalVariables.storyBook.GetCurrentScene().nameScene;
+                    fpsText += "\n" + GlobalVariables.storyBook.GetCurrentScene().nameScene;
                 }
                 catch { }
             }
-            textFPS.text = format;
+            textFPS.text = fpsText;
 
             // Below 15 is red, 15 up to 25 yellow, 25 and above green.
             if (fps < 15)

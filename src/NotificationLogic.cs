@@ -33,14 +33,14 @@ public class NotificationLogic : MonoBehaviour
         try
         {
             // The id has to be taken from the key before text is overwritten with the message.
-            int os = getId(text);
+            int id = getId(text);
             text = getText(text);
-            Debug.Log("+++++++++++++++++++++++++++++++ Saljem notifikaciju: " + text + " - za period: " + secDuration + " s  ; id = " + os);
-            using (AndroidJavaClass class1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            Debug.Log("+++++++++++++++++++++++++++++++ Saljem notifikaciju: " + text + " - za period: " + secDuration + " s  ; id = " + id);
+            using (AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject javaObject = class1.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject javaObject = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    javaObject.Call("sendNotification", text, secDuration, os);
+                    javaObject.Call("sendNotification", text, secDuration, id);
                 }
             }
         }
@@ -58,14 +58,14 @@ public class NotificationLogic : MonoBehaviour
         Debug.Log("......................................................closeNotification " + text);
         try
         {
-            int os = getId(text);
+            int id = getId(text);
             text = getText(text);
-            Debug.Log("+++++++++++++++++++++++++++++++ Zatvaram notifikaciju: " + text + " ; id = " + os);
-            using (AndroidJavaClass class1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            Debug.Log("+++++++++++++++++++++++++++++++ Zatvaram notifikaciju: " + text + " ; id = " + id);
+            using (AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject javaObject = class1.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject javaObject = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    javaObject.Call("cancelNotification", os);
+                    javaObject.Call("cancelNotification", id);
                 }
             }
         }

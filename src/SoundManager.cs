@@ -206,9 +206,9 @@ public class SoundManager : MonoBehaviour
             // The "Panel" child and its AudioSource are optional. Each one is checked before use.
             if (CanvasGameObject.transform.Find("Panel") != null)
             {
-                AudioSource PanelSoundManager = CanvasGameObject.transform.Find("Panel").GetComponent<AudioSource>();
-                if (PanelSoundManager != null)
-                    PanelSoundManager.enabled = soundOn;
+                AudioSource panelAudioSource = CanvasGameObject.transform.Find("Panel").GetComponent<AudioSource>();
+                if (panelAudioSource != null)
+                    panelAudioSource.enabled = soundOn;
             }
         }
     }

@@ -143,8 +143,8 @@ namespace TemplateStory
                 // Mom only takes the avatar's skin color.
                 if (GameObject.Find("Actors/Mom/Mom") != null)
                 {
-                    ActorControl meSkinControlScript = GameObject.Find("Actors/Mom/Mom").GetComponent<ActorControl>();
-                    meSkinControlScript.SetSkinColor(GlobalVariables.GetAvatartSkinColor().col);
+                    ActorControl momSkinControlScript = GameObject.Find("Actors/Mom/Mom").GetComponent<ActorControl>();
+                    momSkinControlScript.SetSkinColor(GlobalVariables.GetAvatartSkinColor().col);
                 }                
             }
         }
@@ -477,10 +477,10 @@ namespace TemplateStory
         /// </summary>
         public void MoveActor(string actorName, float pomeraj)
         {
-            Transform chil = dicActors[actorName].transform;
+            Transform child = dicActors[actorName].transform;
             if (transform != null)
             {
-                chil.localPosition = new Vector3(chil.localPosition.x + pomeraj, chil.localPosition.y, chil.localPosition.z);
+                child.localPosition = new Vector3(child.localPosition.x + pomeraj, child.localPosition.y, child.localPosition.z);
             }
             else
             {
@@ -491,10 +491,10 @@ namespace TemplateStory
 
         public void ResetLocalPosition(string actorName)
         {
-            Transform chil = dicActors[actorName].transform;
+            Transform child = dicActors[actorName].transform;
             if (transform != null)
             {
-                chil.GetComponent<ActorControl>().ResetLocalPosition();
+                child.GetComponent<ActorControl>().ResetLocalPosition();
             }
             else
             {
@@ -629,14 +629,14 @@ namespace TemplateStory
                 StopCoroutine("AnimaClock");
                 return;
             }
-            RectTransform reff = clock.Find("mala").GetComponent<RectTransform>();
+            RectTransform hand = clock.Find("mala").GetComponent<RectTransform>();
             // An all-zero quaternion is not a unit rotation.
-            reff.localRotation = new Quaternion(0f, 0f, 0f, 0f);
-            reff.Rotate(new Vector3(0f, 0f, 360f - 30f * (h + ((float)min / 60f))));
+            hand.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            hand.Rotate(new Vector3(0f, 0f, 360f - 30f * (h + ((float)min / 60f))));
 
-            reff = clock.Find("velika").GetComponent<RectTransform>();
-            reff.localRotation = new Quaternion(0f, 0f, 0f, 0f);
-            reff.Rotate(new Vector3(0f, 0f, 360f - (6f * min)));
+            hand = clock.Find("velika").GetComponent<RectTransform>();
+            hand.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+            hand.Rotate(new Vector3(0f, 0f, 360f - (6f * min)));
         }
         /// <summary>
         /// Always restarts from 0:00, and false only stops it.
@@ -674,9 +674,9 @@ namespace TemplateStory
         //Da sklonmo sa ekrana da se ne bri bi se dodeli da je ChoiceAnswerHolder = this.gameObject.transform.parent.GetChild(0);
         public void FinishAnimationClock()
         {
-            GameObject bcc = GameObject.Find("Talk").transform.Find("BlackCoverChoiceser").gameObject;
+            GameObject blackCoverChoiceser = GameObject.Find("Talk").transform.Find("BlackCoverChoiceser").gameObject;
             // Moves the cover 2000 units up and off screen instead of disabling it.
-            bcc.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 2000f);
+            blackCoverChoiceser.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 2000f);
         }
 
 

@@ -118,10 +118,10 @@ namespace TemplateStory
             // The counter starts at -1 because the first child of each content is the template
             // item, so the spawned item with id "0" is the second child. The counter only advances
             // when a child is checked, so the sequence of ids tracks the spawn order.
-            int a = -1;
+            int index = -1;
             foreach (Transform item in hairTypeContent.transform)
             {
-                if (a.ToString() == GlobalVariables.GetAvatartHairType().idHairType)
+                if (index.ToString() == GlobalVariables.GetAvatartHairType().idHairType)
                 {
                     // Template children are named with "Item" and are never selected. Their
                     // Deselect still runs because they are at index -1.
@@ -131,7 +131,7 @@ namespace TemplateStory
                         // and turns on the highlight. Calling Deselect on every other item keeps
                         // only one item marked.
                         item.gameObject.GetComponent<EditorScrollItem>().SelectItem();
-                        a++;
+                        index++;
                     }
 
 
@@ -139,29 +139,29 @@ namespace TemplateStory
                 else
                 {
                     item.gameObject.GetComponent<EditorScrollItem>().Deselect();
-                    a++;
+                    index++;
                 }
             }
-            a = -1;
+            index = -1;
             foreach (Transform item in hairColorContent.transform)
             {
-                if (a.ToString() == GlobalVariables.GetAvatartHairColor().idCol)
+                if (index.ToString() == GlobalVariables.GetAvatartHairColor().idCol)
                 {
                     if (!item.name.Contains("Item"))
                     {
                         item.gameObject.GetComponent<EditorScrollItem>().SelectItem();
-                        a++;
+                        index++;
                     }
                 }
                 else
                 {
                     item.gameObject.GetComponent<EditorScrollItem>().Deselect();
-                    a++;
+                    index++;
                 }
             }
             // Clothes items are matched by name instead of by position, because the clothes list
             // is laid out in the scene and some children may be hidden.
-            a = 0;
+            index = 0;
             foreach (Transform item in clothesContent.transform)
             {
                 if (item.name == chooseClothesType)
@@ -169,7 +169,7 @@ namespace TemplateStory
                     if (!item.name.Contains("Item"))
                     {
                         item.gameObject.GetComponent<EditorScrollItem>().SelectItem();
-                        a++;
+                        index++;
                     }
 
                 }
@@ -178,60 +178,60 @@ namespace TemplateStory
                     if (!item.name.Contains("Item"))
                     {
                         item.gameObject.GetComponent<EditorScrollItem>().Deselect();
-                        a++;
+                        index++;
                     }
 
                 }
             }
-            a = -1;
+            index = -1;
             foreach (Transform item in skinContent.transform)
             {
-                if (a.ToString() == GlobalVariables.GetAvatartSkinColor().idCol)
+                if (index.ToString() == GlobalVariables.GetAvatartSkinColor().idCol)
                 {
                     if (!item.name.Contains("Item"))
                     {
                         item.gameObject.GetComponent<EditorScrollItem>().SelectItem();
-                        a++;
+                        index++;
                     }
                 }
                 else
                 {
                     item.gameObject.GetComponent<EditorScrollItem>().Deselect();
-                    a++;
+                    index++;
                 }
             }
-            a = -1;
+            index = -1;
             foreach (Transform item in lipsContent.transform)
             {
-                if (a.ToString() == GlobalVariables.GetAvatartLipsColor().idCol)
+                if (index.ToString() == GlobalVariables.GetAvatartLipsColor().idCol)
                 {
                     if (!item.name.Contains("Item"))
                     {
                         item.gameObject.GetComponent<EditorScrollItem>().SelectItem();
-                        a++;
+                        index++;
                     }
                 }
                 else
                 {
                     item.gameObject.GetComponent<EditorScrollItem>().Deselect();
-                    a++;
+                    index++;
                 }
             }
-            a = -1;
+            index = -1;
             foreach (Transform item in eyesContent.transform)
             {
-                if (a.ToString() == GlobalVariables.GetAvatartEyeColor().idCol)
+                if (index.ToString() == GlobalVariables.GetAvatartEyeColor().idCol)
                 {
                     if (!item.name.Contains("Item"))
                     {
                         item.gameObject.GetComponent<EditorScrollItem>().SelectItem();
-                        a++;
+                        index++;
                     }
                 }
                 else
                 {
                     item.gameObject.GetComponent<EditorScrollItem>().Deselect();
-                    a++;
+                    index++;
                 }
             }
 
@@ -260,7 +260,7 @@ namespace TemplateStory
             }
             oldhairType = item;
             actorMe.SetHair(GlobalVariables.storyBook.GetHairType(item.name));
-            this.chooseHairType = item.name;
+            chooseHairType = item.name;
             btnReset.gameObject.SetActive(true);
         }
 
@@ -268,40 +268,40 @@ namespace TemplateStory
         {
             // The template child must be named "HairItem". It is cloned once per sprite and then
             // hidden.
-            GameObject go = hairTypeContent.transform.Find("HairItem").gameObject;
+            GameObject template = hairTypeContent.transform.Find("HairItem").gameObject;
 
             for (int i = 0; i < hairTypes.Length; i++)
             {
-                GameObject gameObject = Instantiate(go, go.transform.position, go.transform.rotation, hairTypeContent.transform);
+                GameObject item = Instantiate(template, template.transform.position, template.transform.rotation, hairTypeContent.transform);
                 // The sprite index becomes the key, for example hairTypes[3] gives an item named
                 // "3". This must match the storyBook hair keys and the saved key.
-                gameObject.name = i.ToString();
-                gameObject.transform.GetChild(0).GetComponent<Image>().sprite = hairTypes[i];
-                if (gameObject.name == GlobalVariables.GetAvatartHairTypeKey())
+                item.name = i.ToString();
+                item.transform.GetChild(0).GetComponent<Image>().sprite = hairTypes[i];
+                if (item.name == GlobalVariables.GetAvatartHairTypeKey())
                 {
-                    gameObject.GetComponent<EditorScrollItem>().SelectItem();
+                    item.GetComponent<EditorScrollItem>().SelectItem();
                 }
-                gameObject.SetActive(true);
+                item.SetActive(true);
             }
 
-            go.SetActive(false);
+            template.SetActive(false);
         }
 
-        public void ColorPickerHair(EditorScrollItem b)
+        public void ColorPickerHair(EditorScrollItem item)
         {
             if (oldHairColorItem != null)
             {
                 oldHairColorItem.Deselect();
             }
-            actorMe.SetHairColor(GlobalVariables.storyBook.GetHairColor(b.name));
-            chooseHairColor = b.name;
-            oldHairColorItem = b;
+            actorMe.SetHairColor(GlobalVariables.storyBook.GetHairColor(item.name));
+            chooseHairColor = item.name;
+            oldHairColorItem = item;
             btnReset.gameObject.SetActive(true);
         }
 
         private void LoadHairColor()
         {
-            GameObject go = hairColorContent.transform.Find("ColorItem").gameObject;
+            GameObject template = hairColorContent.transform.Find("ColorItem").gameObject;
 
             // The keys are copied only to get the count. Colours are then looked up by index
             // string, so the dictionary keys are assumed to be "0" up to count-1.
@@ -309,10 +309,10 @@ namespace TemplateStory
             GlobalVariables.storyBook.dicColorHair.Keys.CopyTo(keyHair, 0);
             for (int i = 0; i < keyHair.Length; i++)
             {
-                GameObject gameObject = Instantiate(go, go.transform.position, go.transform.rotation, hairColorContent.transform);
-                gameObject.transform.GetChild(0).GetComponent<Image>().color = GlobalVariables.storyBook.GetHairColor(i.ToString()).col;
-                gameObject.name = GlobalVariables.storyBook.GetHairColor(i.ToString()).idCol;
-                gameObject.transform.GetChild(0).name = GlobalVariables.storyBook.GetHairColor(i.ToString()).idCol;
+                GameObject item = Instantiate(template, template.transform.position, template.transform.rotation, hairColorContent.transform);
+                item.transform.GetChild(0).GetComponent<Image>().color = GlobalVariables.storyBook.GetHairColor(i.ToString()).col;
+                item.name = GlobalVariables.storyBook.GetHairColor(i.ToString()).idCol;
+                item.transform.GetChild(0).name = GlobalVariables.storyBook.GetHairColor(i.ToString()).idCol;
 
 
                 switch (GlobalVariables.storyBook.GetHairColor(i.ToString()).shader)
@@ -321,12 +321,12 @@ namespace TemplateStory
                         // Instantiate gives each swatch its own material copy, so setting its
                         // colour does not tint the shared hairVivid or hairHard asset or the other
                         // swatches.
-                        gameObject.transform.GetChild(0).GetComponent<Image>().material = Instantiate(hairVivid);
-                        gameObject.transform.GetChild(0).GetComponent<Image>().material.color = GlobalVariables.storyBook.GetHairColor(i.ToString()).col;
+                        item.transform.GetChild(0).GetComponent<Image>().material = Instantiate(hairVivid);
+                        item.transform.GetChild(0).GetComponent<Image>().material.color = GlobalVariables.storyBook.GetHairColor(i.ToString()).col;
                         break;
                     case "hard":
-                        gameObject.transform.GetChild(0).GetComponent<Image>().material = Instantiate(hairHard);
-                        gameObject.transform.GetChild(0).GetComponent<Image>().material.color = GlobalVariables.storyBook.GetHairColor(i.ToString()).col;
+                        item.transform.GetChild(0).GetComponent<Image>().material = Instantiate(hairHard);
+                        item.transform.GetChild(0).GetComponent<Image>().material.color = GlobalVariables.storyBook.GetHairColor(i.ToString()).col;
                         break;
                     // Any other shader value keeps the template's material and shows only the
                     // Image colour.
@@ -334,128 +334,128 @@ namespace TemplateStory
                         break;
                 }
 
-                gameObject.SetActive(true);
+                item.SetActive(true);
                 // Highlight the saved colour and record it, so the next pick can deselect it.
                 if (GlobalVariables.GetAvatartHairColor().idCol == GlobalVariables.storyBook.GetHairColor(i.ToString()).idCol)
                 {
-                    oldHairColorItem = gameObject.GetComponent<EditorScrollItem>();
+                    oldHairColorItem = item.GetComponent<EditorScrollItem>();
                     oldHairColorItem.SelectItem();
                 }
 
             }
 
-            go.SetActive(false);
+            template.SetActive(false);
         }
 
         private void LoadEyeColor()
         {
-            GameObject go = eyesContent.transform.Find("EyeItem").gameObject;
+            GameObject template = eyesContent.transform.Find("EyeItem").gameObject;
             string[] keyEyes = new string[GlobalVariables.storyBook.dicColorEye.Keys.Count];
             GlobalVariables.storyBook.dicColorEye.Keys.CopyTo(keyEyes, 0);
             for (int i = 0; i < keyEyes.Length; i++)
             {
-                GameObject gameObject = Instantiate(go, go.transform.position, go.transform.rotation, eyesContent.transform);
+                GameObject item = Instantiate(template, template.transform.position, template.transform.rotation, eyesContent.transform);
                 // Eye swatches colour child 1, not 0. The template's child order matters here.
-                gameObject.transform.GetChild(1).GetComponent<Image>().color = GlobalVariables.storyBook.GetEyeColor(i.ToString()).col;
-                gameObject.name = GlobalVariables.storyBook.GetEyeColor(i.ToString()).idCol;
-                gameObject.transform.GetChild(1).name = GlobalVariables.storyBook.GetEyeColor(i.ToString()).idCol;
+                item.transform.GetChild(1).GetComponent<Image>().color = GlobalVariables.storyBook.GetEyeColor(i.ToString()).col;
+                item.name = GlobalVariables.storyBook.GetEyeColor(i.ToString()).idCol;
+                item.transform.GetChild(1).name = GlobalVariables.storyBook.GetEyeColor(i.ToString()).idCol;
 
-                gameObject.SetActive(true);
+                item.SetActive(true);
                 if (GlobalVariables.GetAvatartEyeColor().idCol == GlobalVariables.storyBook.GetEyeColor(i.ToString()).idCol)
                 {
-                    oldEyeColorItem = gameObject.GetComponent<EditorScrollItem>();
+                    oldEyeColorItem = item.GetComponent<EditorScrollItem>();
                     oldEyeColorItem.SelectItem();
                 }
             }
 
-            go.SetActive(false);
+            template.SetActive(false);
 
         }
 
-        public void ColorPickerEye(EditorScrollItem b)
+        public void ColorPickerEye(EditorScrollItem item)
         {
             if (oldEyeColorItem != null)
             {
                 oldEyeColorItem.Deselect();
             }
-            actorMe.SetEyeColor(GlobalVariables.storyBook.GetEyeColor(b.name).col);
-            chooseEyeColor = b.name;
-            oldEyeColorItem = b;
+            actorMe.SetEyeColor(GlobalVariables.storyBook.GetEyeColor(item.name).col);
+            chooseEyeColor = item.name;
+            oldEyeColorItem = item;
             btnReset.gameObject.SetActive(true);
         }
 
         private void LoadSkinColor()
         {
-            GameObject go = skinContent.transform.Find("SkinItem").gameObject;
+            GameObject template = skinContent.transform.Find("SkinItem").gameObject;
 
             string[] keySkin = new string[GlobalVariables.storyBook.dicColorSkin.Keys.Count];
             GlobalVariables.storyBook.dicColorSkin.Keys.CopyTo(keySkin, 0);
             for (int i = 0; i < keySkin.Length; i++)
             {
-                GameObject gameObject = Instantiate(go, go.transform.position, go.transform.rotation, skinContent.transform);
-                gameObject.transform.GetChild(0).GetComponent<Image>().color = GlobalVariables.storyBook.GetSkinColor(i.ToString()).col;
-                gameObject.name = GlobalVariables.storyBook.GetSkinColor(i.ToString()).idCol;
-                gameObject.transform.GetChild(0).name = GlobalVariables.storyBook.GetSkinColor(i.ToString()).idCol;
+                GameObject item = Instantiate(template, template.transform.position, template.transform.rotation, skinContent.transform);
+                item.transform.GetChild(0).GetComponent<Image>().color = GlobalVariables.storyBook.GetSkinColor(i.ToString()).col;
+                item.name = GlobalVariables.storyBook.GetSkinColor(i.ToString()).idCol;
+                item.transform.GetChild(0).name = GlobalVariables.storyBook.GetSkinColor(i.ToString()).idCol;
 
-                gameObject.SetActive(true);
+                item.SetActive(true);
                 if (GlobalVariables.GetAvatartSkinColor().idCol == GlobalVariables.storyBook.GetSkinColor(i.ToString()).idCol)
                 {
-                    oldSkinColorItem = gameObject.GetComponent<EditorScrollItem>();
+                    oldSkinColorItem = item.GetComponent<EditorScrollItem>();
                     oldSkinColorItem.SelectItem();
                 }
 
             }
 
-            go.SetActive(false);
+            template.SetActive(false);
         }
 
-        public void ColorPickerSkin(EditorScrollItem b)
+        public void ColorPickerSkin(EditorScrollItem item)
         {
             if (oldSkinColorItem != null)
             {
                 oldSkinColorItem.Deselect();
             }
-            actorMe.SetSkinColor(GlobalVariables.storyBook.GetSkinColor(b.name).col);
-            chooseSkinColor = b.name;
-            oldSkinColorItem = b;
+            actorMe.SetSkinColor(GlobalVariables.storyBook.GetSkinColor(item.name).col);
+            chooseSkinColor = item.name;
+            oldSkinColorItem = item;
             btnReset.gameObject.SetActive(true);
         }
 
         private void LoadLipsColor()
         {
-            GameObject go = lipsContent.transform.Find("LipsItem").gameObject;
+            GameObject template = lipsContent.transform.Find("LipsItem").gameObject;
 
             string[] keyLips = new string[GlobalVariables.storyBook.dicColorLips.Keys.Count];
             GlobalVariables.storyBook.dicColorLips.Keys.CopyTo(keyLips, 0);
             for (int i = 0; i < keyLips.Length; i++)
             {
-                GameObject gameObject = Instantiate(go, go.transform.position, go.transform.rotation, lipsContent.transform);
+                GameObject item = Instantiate(template, template.transform.position, template.transform.rotation, lipsContent.transform);
                 // Lip swatches use child 1, like the eye swatches.
-                gameObject.transform.GetChild(1).GetComponent<Image>().color = GlobalVariables.storyBook.GetLipsColor(i.ToString()).col;
-                gameObject.name = GlobalVariables.storyBook.GetLipsColor(i.ToString()).idCol;
-                gameObject.transform.GetChild(1).name = GlobalVariables.storyBook.GetLipsColor(i.ToString()).idCol;
+                item.transform.GetChild(1).GetComponent<Image>().color = GlobalVariables.storyBook.GetLipsColor(i.ToString()).col;
+                item.name = GlobalVariables.storyBook.GetLipsColor(i.ToString()).idCol;
+                item.transform.GetChild(1).name = GlobalVariables.storyBook.GetLipsColor(i.ToString()).idCol;
 
-                gameObject.SetActive(true);
+                item.SetActive(true);
                 if (GlobalVariables.GetAvatartLipsColor().idCol == GlobalVariables.storyBook.GetLipsColor(i.ToString()).idCol)
                 {
-                    oldLipsColorItem = gameObject.GetComponent<EditorScrollItem>();
+                    oldLipsColorItem = item.GetComponent<EditorScrollItem>();
                     oldLipsColorItem.SelectItem();
                 }
 
             }
 
-            go.SetActive(false);
+            template.SetActive(false);
         }
 
-        public void ColorPickerLips(EditorScrollItem b)
+        public void ColorPickerLips(EditorScrollItem item)
         {
             if (oldLipsColorItem != null)
             {
                 oldLipsColorItem.Deselect();
             }
-            actorMe.SetLipsColor(GlobalVariables.storyBook.GetLipsColor(b.name).col);
-            chooseLipsColor = b.name;
-            oldLipsColorItem = b;
+            actorMe.SetLipsColor(GlobalVariables.storyBook.GetLipsColor(item.name).col);
+            chooseLipsColor = item.name;
+            oldLipsColorItem = item;
             btnReset.gameObject.SetActive(true);
         }
 
@@ -490,7 +490,7 @@ namespace TemplateStory
 
         private void LoadClothesType()
         {
-            int a = 0;
+            int index = 0;
             chooseClothesType = GlobalVariables.GetAvatartClothesTypeKey();
             int chapter = PlayerPrefs.GetInt("currentChapter", 1);
             if (chapter < 10)
@@ -518,7 +518,7 @@ namespace TemplateStory
                     item.GetComponent<EditorScrollItem>().SelectItem();
                     break;
                 }
-                a++;
+                index++;
             }
         }
 

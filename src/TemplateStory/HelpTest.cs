@@ -135,8 +135,8 @@ namespace TemplateStory
 
                 if(childObject.GetComponent<UnityChan.SpringManager>() != null)
                 {
-                    var springBone = childObject.GetComponent<UnityChan.SpringManager>();
-                    DestroyImmediate(springBone);
+                    var springManager = childObject.GetComponent<UnityChan.SpringManager>();
+                    DestroyImmediate(springManager);
                 }
 
                 DeleteSpringManager(childObject);

@@ -31,8 +31,8 @@ namespace TemplateStory
             {
                 if (GlobalVariables.ShowStartLanguage())
                 {
-                    Animator unavaibleCover = transform.Find("StartLanguage").GetComponent<Animator>();
-                    GetComponent<MenuManager>().PlayOpenAnimation(unavaibleCover);
+                    Animator startLanguage = transform.Find("StartLanguage").GetComponent<Animator>();
+                    GetComponent<MenuManager>().PlayOpenAnimation(startLanguage);
                     transform.Find("MainMenu/PlayBtn").GetComponent<CanvasGroup>().alpha = 0.1f;
                     transform.Find("MainMenu/NativeAdsHolder").gameObject.SetActive(false);
                 }
@@ -142,8 +142,8 @@ namespace TemplateStory
         public void ShowInsertName()
         {
             Debug.Log("Prikazujem screen za ubacivanje!!!");
-            Animator unavaibleCover = transform.Find("InsertName").GetComponent<Animator>();
-            GetComponent<MenuManager>().PlayOpenAnimation(unavaibleCover);
+            Animator insertName = transform.Find("InsertName").GetComponent<Animator>();
+            GetComponent<MenuManager>().PlayOpenAnimation(insertName);
         }
 
         public void SetScrollChapters(int season)

@@ -179,15 +179,15 @@ namespace TemplateStory
                     button.transform.Find("Chapter/TextLock").gameObject.SetActive(false);
                     // Month and Date children are optional on the prefab, so they are
                     // null-checked.
-                    var temp = button.transform.Find("Month");
-                    if (temp != null)
+                    var dateChild = button.transform.Find("Month");
+                    if (dateChild != null)
                     {
-                        temp.gameObject.SetActive(true);
+                        dateChild.gameObject.SetActive(true);
                     }
-                    temp = button.transform.Find("Date");
-                    if(temp != null)
+                    dateChild = button.transform.Find("Date");
+                    if(dateChild != null)
                     {
-                        temp.gameObject.SetActive(true);
+                        dateChild.gameObject.SetActive(true);
                     }
                     break;
                 default:

@@ -39,9 +39,9 @@ namespace TemplateStory
             // pass.
             if (refreshLaguage) {
                 refreshLaguage = false;
-                foreach (Transform temp in transform) {
-                    if (temp.name != "ButtonEmpty") {
-                        temp.SendMessage("OnLanguageChange");
+                foreach (Transform child in transform) {
+                    if (child.name != "ButtonEmpty") {
+                        child.SendMessage("OnLanguageChange");
                     }
                 }
             }
@@ -53,9 +53,9 @@ namespace TemplateStory
 
             if (refreshPrice) {
                 refreshPrice = false;
-                foreach (Transform temp in transform) {
-                    if (temp.name != "ButtonEmpty") {
-                        temp.SendMessage("RefreshUnlockItemData");
+                foreach (Transform child in transform) {
+                    if (child.name != "ButtonEmpty") {
+                        child.SendMessage("RefreshUnlockItemData");
                     }
                 }
             }
@@ -70,14 +70,14 @@ namespace TemplateStory
             {
 
             }
-            foreach (Transform temp in transform)
+            foreach (Transform child in transform)
             {
-                if (temp.name != "ButtonEmpty")
+                if (child.name != "ButtonEmpty")
                 {
                     Debug.Log("DestroyItem");
                     // Destroy is deferred until the end of the frame, so the old children are
                     // still present while new ones are added.
-                    Destroy(temp.gameObject);
+                    Destroy(child.gameObject);
                 }
             }
         }
@@ -133,9 +133,9 @@ namespace TemplateStory
             // onClear makes ScrollingFromUpdate return early for 2 s, until ClearFlag resets it.
             onClear = true;
             ClearScroll();
-            foreach (object temp in listItems)
+            foreach (object item in listItems)
             {
-                AddButton(name, temp);
+                AddButton(name, item);
             }
             Invoke("ClearFlag", 2f);
 
@@ -166,26 +166,26 @@ namespace TemplateStory
             switch(season)
             {
                 case 1:
-                    foreach (StoryChapter temp in GlobalVariables.storyBook.listChapter)
+                    foreach (StoryChapter chapter in GlobalVariables.storyBook.listChapter)
                     {
 
                         // Season 1 stops before the first chapter that cannot be played and also
                         // stops at chapter 20 or the first FreeToUnlock one.
-                        if (temp.state == GlobalEnum.ChapterStatus.End || temp.state == GlobalEnum.ChapterStatus.Lock || temp.state == GlobalEnum.ChapterStatus.Promotion)
+                        if (chapter.state == GlobalEnum.ChapterStatus.End || chapter.state == GlobalEnum.ChapterStatus.Lock || chapter.state == GlobalEnum.ChapterStatus.Promotion)
                         {
                             break;
                         }
 
-                        tempNameScrollTo = temp.name;
-                        data = temp;
+                        tempNameScrollTo = chapter.name;
+                        data = chapter;
 
 
-                        if (temp.name == "20")
+                        if (chapter.name == "20")
                         {
                             break;
                         }
 
-                        if(temp.state == GlobalEnum.ChapterStatus.FreeToUnlock)
+                        if(chapter.state == GlobalEnum.ChapterStatus.FreeToUnlock)
                         {
                             break;
                         }
@@ -197,35 +197,35 @@ namespace TemplateStory
 
                     int number = 21;
 
-                    foreach (StoryChapter temp in GlobalVariables.storyBook.listChapter)
+                    foreach (StoryChapter chapter in GlobalVariables.storyBook.listChapter)
                     {
                         // Season 2 covers numeric names from 21 up; chapter 21 is always chosen,
                         // even when locked, so the season has a target.
-                        if (int.TryParse(temp.name, out number))                        
+                        if (int.TryParse(chapter.name, out number))                        
                         {
                             if(number < 21)
                             {
                                 continue;
                             }
 
-                            if (temp.state == GlobalEnum.ChapterStatus.End || temp.state == GlobalEnum.ChapterStatus.Lock || temp.state == GlobalEnum.ChapterStatus.Promotion)
+                            if (chapter.state == GlobalEnum.ChapterStatus.End || chapter.state == GlobalEnum.ChapterStatus.Lock || chapter.state == GlobalEnum.ChapterStatus.Promotion)
                             {
-                                if(temp.name == "21") {
-                                    tempNameScrollTo = temp.name;
-                                    data = temp;
+                                if(chapter.name == "21") {
+                                    tempNameScrollTo = chapter.name;
+                                    data = chapter;
                                 }
                                 break;
                             }
 
-                            tempNameScrollTo = temp.name;
-                            data = temp;
+                            tempNameScrollTo = chapter.name;
+                            data = chapter;
 
-                            if (temp.state == GlobalEnum.ChapterStatus.FreeToUnlock)
+                            if (chapter.state == GlobalEnum.ChapterStatus.FreeToUnlock)
                             {
-                                if (temp.name == "21")
+                                if (chapter.name == "21")
                                 {
-                                    tempNameScrollTo = temp.name;
-                                    data = temp;
+                                    tempNameScrollTo = chapter.name;
+                                    data = chapter;
                                 }
                                 break;
                             }
@@ -260,32 +260,32 @@ namespace TemplateStory
             if (index > -1) {
                 float spacing = this.transform.GetComponent<HorizontalLayoutGroup>().spacing;
                 float startPos = this.transform.GetComponent<HorizontalLayoutGroup>().padding.left;
-                float posY = startPos;
+                float posX = startPos;
                 float offsetChapter = 0;
 
-                foreach (Transform temp in transform)
+                foreach (Transform child in transform)
                 {
-                    ScrolItemChapter scrollitem = temp.GetComponent<ScrolItemChapter>();
+                    ScrolItemChapter scrollitem = child.GetComponent<ScrolItemChapter>();
 
                     if (scrollitem != null) {
                         // Adds up the widths of the items before the target; non-chapter children
                         // with a width are subtracted instead.
                         if (scrollitem.data.name != tempNameScrollTo) {
-                            float sizeY = temp.GetComponent<RectTransform>().rect.width;//pronalazenje pozicije y
-                            posY += sizeY + spacing;
-                            offsetChapter = sizeY / 2;
+                            float sizeX = child.GetComponent<RectTransform>().rect.width;//pronalazenje pozicije x
+                            posX += sizeX + spacing;
+                            offsetChapter = sizeX / 2;
                         } else {
                             break;
                         }
-                    } else if (temp.name != "ButtonEmpty") {
-                        float otherWidth = temp.GetComponent<RectTransform>().rect.width;
+                    } else if (child.name != "ButtonEmpty") {
+                        float otherWidth = child.GetComponent<RectTransform>().rect.width;
                         if (otherWidth > 0f) {
-                            posY += -(otherWidth + spacing);
+                            posX += -(otherWidth + spacing);
                         }
                     }
                 }
 
-                float xposition = (posY + spacing - offsetChapter / 2);
+                float xposition = (posX + spacing - offsetChapter / 2);
 
                 Debug.Log("ScrollToPositionY : " + xposition);
 

@@ -27,9 +27,9 @@ namespace TemplateStory
             scroll = GetComponent<Scroll>();
 
             dicSpriteChapterThumb = new Dictionary<string, Sprite>();
-            foreach(Sprite temp in spriteChapterThumb)
+            foreach(Sprite sprite in spriteChapterThumb)
             {
-                dicSpriteChapterThumb.Add(temp.name, temp);
+                dicSpriteChapterThumb.Add(sprite.name, sprite);
             }
         }
 

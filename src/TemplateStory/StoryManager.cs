@@ -532,34 +532,34 @@ namespace TemplateStory
         
         public void PhotoAnimation()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundPhoto").gameObject;
-            paper.SetActive(true);
+            GameObject photo = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundPhoto").gameObject;
+            photo.SetActive(true);
         }
         
         public void FoundItem()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem").gameObject;
-            paper.SetActive(true);
+            GameObject item = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem").gameObject;
+            item.SetActive(true);
         }
         
         public void FoundItem2()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem2").gameObject;
-            paper.SetActive(true);
+            GameObject item = GameObject.Find("Canvas/Panel/Talk").transform.Find("FoundItem2").gameObject;
+            item.SetActive(true);
         }
         
         public void UnconsciousAnimation()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("Unconscious").gameObject;
-            paper.SetActive(true);
+            GameObject unconscious = GameObject.Find("Canvas/Panel/Talk").transform.Find("Unconscious").gameObject;
+            unconscious.SetActive(true);
         }
 
         public void MomentAnimation()
         {
             // GameObject.Find only finds active objects, so an inactive "Moment" gives a null
             // reference.
-            GameObject paper = GameObject.Find("Moment");
-            paper.SetActive(true);
+            GameObject moment = GameObject.Find("Moment");
+            moment.SetActive(true);
         }
 
         public void MomentAnimationStay(string active)
@@ -569,8 +569,8 @@ namespace TemplateStory
         
         public void MomentAnimationShare()
         {
-            GameObject paper = GameObject.Find("Canvas/Panel/Talk").transform.Find("MomentShare").gameObject;
-            paper.SetActive(true);
+            GameObject momentShare = GameObject.Find("Canvas/Panel/Talk").transform.Find("MomentShare").gameObject;
+            momentShare.SetActive(true);
         }
 
         public void ParticleOn(string onOff)
