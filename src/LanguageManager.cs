@@ -182,7 +182,7 @@ public class LanguageManager : MonoBehaviour
     public static void RefreshTexts()
     {
         //Loading texts from Default XML File
-        TextAsset textContent = (TextAsset)Resources.Load(GlobalVariables.projectName + "/XML/Language/Language" + LanguageManager.chosenLanguage);
+        TextAsset textContent = (TextAsset)Resources.Load(GlobalVariables.projectName + "/XML/Language/Language" + chosenLanguage);
 
         // No file for this language leaves the previous texts in place.
         if(textContent == null)

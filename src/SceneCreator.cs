@@ -160,7 +160,7 @@ public class SceneCreator : MonoBehaviour
             {
                 actor = Instantiate(emptyGameObject, actorHolder, false);
                 actor.name = scene.actors[i].name;
-                actor.transform.localPosition = new Vector3(0, 0, 0);
+                actor.transform.localPosition = Vector3.zero;
                 actor = Instantiate(scene.actors[i].GetActor(), actor.transform, false);
                 actor.name = actor.name.Replace("(Clone)", string.Empty);
                 actor.transform.localPosition = scene.actors[i].GetPosition();
@@ -191,8 +191,7 @@ public class SceneCreator : MonoBehaviour
         if (oldBackground != scene.selectedBackground)
         {
             oldBackground = scene.selectedBackground;
-            Transform backgr = null;
-            backgr = backgroundHolder.Find("Panel");
+            Transform backgr = backgroundHolder.Find("Panel");
             if (backgr != null)
             {
                 Destroy(backgr.gameObject);

@@ -51,7 +51,7 @@ using UnityEngine.UI;
     /// </summary>
     public void Start()
     {
-        button = this.gameObject.GetComponent<Button>();
+        button = GetComponent<Button>();
         ButtonSetup(button);
     }
 

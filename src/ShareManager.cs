@@ -59,8 +59,8 @@ public class ShareManager : MonoBehaviour
                                                                                     (int)uiImgShare.sprite.rect.height);
 
 
-            int width = ((int)uiImgShare.sprite.rect.width);
-            int height = ((int)uiImgShare.sprite.rect.height);
+            int width = (int)uiImgShare.sprite.rect.width;
+            int height = (int)uiImgShare.sprite.rect.height;
             Color[] pix = new Color[width * height];
 
 
@@ -103,13 +103,11 @@ public class ShareManager : MonoBehaviour
     /// </summary>
     public void ShareTo()
     {
-        string method = "ShareToAll";
-
         using (AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             using (AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                currentActivity.Call(method, GeneralGlobalVariables.GetDataPath() + "/ShareScreenShoot.png", TemplateStory.Aplikacija.Instance.rateUrlGooglePlay);
+                currentActivity.Call("ShareToAll", GeneralGlobalVariables.GetDataPath() + "/ShareScreenShoot.png", TemplateStory.Aplikacija.Instance.rateUrlGooglePlay);
             }
         }
     }

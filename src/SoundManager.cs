@@ -150,7 +150,7 @@ public class SoundManager : MonoBehaviour
             //sound on/off switch
             if(PlayerPrefs.HasKey("SoundOn"))
             {
-                soundOn = (PlayerPrefs.GetInt("SoundOn")==0?false:true);
+                soundOn = PlayerPrefs.GetInt("SoundOn") != 0;
                 CheckBackgroundMusic();
             }
             else

@@ -31,7 +31,7 @@ public class StartLoading : MonoBehaviour {
         oldTimeout = Screen.sleepTimeout;
         // Keeps the screen awake while loading; the old value comes back when the scene is
         // activated.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         loadingBarInApp.value = 0f;
         loadingBarStartAd.value = 0f;

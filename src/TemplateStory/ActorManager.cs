@@ -56,7 +56,7 @@ namespace TemplateStory
 
             GlobalVariables.actorToShow = "null";
             //Container za actorsove
-            dicActors = new Dictionary<string, GameObject>(); ;
+            dicActors = new Dictionary<string, GameObject>();
             // Lookup order per key: "Actor_<key>" under Talk, then under Talk/ActorHolder, then
             // the first child of "Actors/<key>". Keys found nowhere are only logged and left out
             // of dicActors.
@@ -214,7 +214,7 @@ namespace TemplateStory
                         else
                         {
                             _storyManager._textBox.AnimScaleFinish();
-                            _storyManager._textBox.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                            _storyManager._textBox.GetComponent<RectTransform>().localScale = Vector3.one;
                         }
 
                     }
@@ -253,7 +253,7 @@ namespace TemplateStory
                         if (!isMove)
                         {
                             _storyManager._textBox.AnimScaleFinish();
-                            _storyManager._textBox.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                            _storyManager._textBox.GetComponent<RectTransform>().localScale = Vector3.one;
                         }
                     }
                 }
@@ -632,7 +632,7 @@ namespace TemplateStory
             RectTransform hand = clock.Find("mala").GetComponent<RectTransform>();
             // An all-zero quaternion is not a unit rotation.
             hand.localRotation = new Quaternion(0f, 0f, 0f, 0f);
-            hand.Rotate(new Vector3(0f, 0f, 360f - 30f * (h + ((float)min / 60f))));
+            hand.Rotate(new Vector3(0f, 0f, 360f - 30f * (h + min / 60f)));
 
             hand = clock.Find("velika").GetComponent<RectTransform>();
             hand.localRotation = new Quaternion(0f, 0f, 0f, 0f);
@@ -763,7 +763,7 @@ namespace TemplateStory
                 lastShowActor = currentActor;
                 _storyManager._textBox.transform.SetParent(GetActorForTextBox().transform.Find("HolderTexBox/PositionTexBox"));
                 _storyManager._textBox.transform.SetAsLastSibling();
-                _storyManager._textBox.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
+                _storyManager._textBox.gameObject.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 
                 _storyManager._textBox.SetText(string.Empty);
                 CloseAll();
@@ -785,7 +785,7 @@ namespace TemplateStory
         //A funkcija pokrece animaciju cveca
         public void FlowerAnimation()
         {
-            GameObject.Find("Canvas/Panel/Talk").transform.Find("Flower_" + actor).gameObject.SetActive(true); ;
+            GameObject.Find("Canvas/Panel/Talk").transform.Find("Flower_" + actor).gameObject.SetActive(true);
             GameObject.Find("Canvas/Panel/Talk/Flower_" + actor).transform.SetAsLastSibling();
         }
 

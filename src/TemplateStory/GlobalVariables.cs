@@ -56,14 +56,10 @@ namespace TemplateStory
 			if (PlayerPrefs.HasKey ("currentScene")) {
 
 				storyBook.SetCurrentChapter (PlayerPrefs.GetInt ("currentChapter"));
-				int startScene=PlayerPrefs.GetInt ("currentScene");
-				storyBook.SetCurrentScene (startScene);
-				startScene=PlayerPrefs.GetInt ("currentStoryItem");
-				storyBook.SetCurrentStoryItem (startScene);
-				startScene=PlayerPrefs.GetInt ("currentAnswer");
-				storyBook.SetCurrentAnswerIndex (startScene);			
-				startScene=PlayerPrefs.GetInt ("currentLine");
-				storyBook.SetCurrentLine (startScene);
+				storyBook.SetCurrentScene (PlayerPrefs.GetInt ("currentScene"));
+				storyBook.SetCurrentStoryItem (PlayerPrefs.GetInt ("currentStoryItem"));
+				storyBook.SetCurrentAnswerIndex (PlayerPrefs.GetInt ("currentAnswer"));
+				storyBook.SetCurrentLine (PlayerPrefs.GetInt ("currentLine"));
 			} else {
 				ResetStory ();
 			}
@@ -201,9 +197,9 @@ namespace TemplateStory
 		public static int GetNextScene(){
 			int result = storyBook.GetCurrentNumOfScene ();
 			string keyScene = storyBook.GetCurrentScene ().nameScene;
-			if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
+			if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
 
-				string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 
 				// A "Check" value means the next scene depends on a branch chosen in an earlier
 				// scene, so the stored choice of that earlier scene is read instead and mapped to
@@ -212,8 +208,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_037" -> "Scene_034"; "edit":"CHECK" 
 					if (keyScene=="scene_37") {
 						keyScene = "scene_34";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "35b") {
 								return 5;
 							} else {
@@ -224,8 +220,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_044" -> "Scene_034"; "edit":"CHECK" 
 					if (keyScene=="scene_44") {
 						keyScene = "scene_34";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "35b") {
 								return 6;
 							} else {
@@ -237,8 +233,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_052" -> "Scene_034" "edit":"CHECK" 
 					if (keyScene=="scene_52") {
 						keyScene = "scene_34";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "35b") {
 								return 3;
 							} else {
@@ -250,8 +246,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_063" -> "Scene_060" "edit":"CHECK" 
 					if (keyScene=="scene_63") {
 						keyScene = "scene_60";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "61b") {
 								return 3;
 							} else {
@@ -263,8 +259,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_071" -> "Scene_060" "edit":"CHECK" 
 					if (keyScene=="scene_71") {
 						keyScene = "scene_60";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "61b") {
 								return 5;
 							} else {
@@ -276,8 +272,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_079" -> "Scene_060" "edit":"CHECK" 
 					if (keyScene=="scene_79") {
 						keyScene = "scene_60";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "61b") {
 								return 8;
 							} else {
@@ -289,8 +285,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_083" -> "Scene_060" "edit":"CHECK" 
 					if (keyScene=="scene_83") {
 						keyScene = "scene_60";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "61b") {
 								return 7;
 							} else {
@@ -302,8 +298,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_086" -> "Scene_060" "edit":"CHECK" 
 					if (keyScene=="scene_86") {
 						keyScene = "scene_60";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "61b") {
 								return 11;
 							} else {
@@ -315,8 +311,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_092" -> "Scene_104"  "edit":"CHECK" 
 					if (keyScene=="scene_104") {
 						keyScene = "scene_92";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "93a") {
 								return 4;
 							} else if (ch == "93b") {
@@ -330,8 +326,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_092" -> "Scene_110"  "edit":"CHECK" 
 					if (keyScene=="scene_110") {
 						keyScene = "scene_92";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "93a") {
 								return 3;
 							} else if (ch == "93b") {
@@ -344,8 +340,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_092" -> "Scene_116"  "edit":"CHECK" 
 					if (keyScene=="scene_116") {
 						keyScene = "scene_92";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "93a") {
 								return 3;
 							} else if (ch == "93b") {
@@ -360,8 +356,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_092" -> "Scene_119"  "edit":"CHECK" 
 					if (keyScene=="scene_119") {
 						keyScene = "scene_92";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "93a") {
 								return 8;
 							} else if (ch == "93b") {
@@ -377,8 +373,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_092" -> "Scene_124"  "edit":"CHECK" 
 					if (keyScene=="scene_124") {
 						keyScene = "scene_92";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "93a") {
 								return 8;
 							} else if (ch == "93b") {
@@ -392,8 +388,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_129"  "edit":"CHECK" 
 					if (keyScene=="scene_129") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 11;
 							} else if (ch == "127b") {
@@ -406,8 +402,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_131"  "edit":"CHECK" 
 					if (keyScene=="scene_131") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 15;
 							} else if (ch == "127b") {
@@ -420,8 +416,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_145"  "edit":"CHECK" 
 					if (keyScene=="scene_145") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 10;
 							} else if (ch == "127b") {
@@ -436,8 +432,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_153"  "edit":"CHECK" 
 					if (keyScene=="scene_153") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 15;
 							} else if (ch == "127b") {
@@ -452,8 +448,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_157"  "edit":"CHECK" 
 					if (keyScene=="scene_157") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 3;
 							} else if (ch == "127b") {
@@ -467,8 +463,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_164"  "edit":"CHECK" 
 					if (keyScene=="scene_164") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 8;
 							} else if (ch == "127b" || ch == "127c") {
@@ -479,8 +475,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_170"  "edit":"CHECK" 
 					if (keyScene=="scene_170") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 5;
 							} else if (ch == "127b") {
@@ -494,16 +490,16 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_179"  "edit":"CHECK" 
 					if (keyScene=="scene_179") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							// Two levels of earlier choices are read: the branch taken at
 							// scene_126 picks which scene_175 variant to check, and only the
 							// matching 176 answer gives the branch index; any other answer goes to
 							// the shared index after them.
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 5;
 									}  else {
@@ -512,8 +508,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 6;
 									}  else {
@@ -522,8 +518,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 7;
 									}  else {
@@ -539,12 +535,12 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_183"  "edit":"CHECK" 
 					if (keyScene=="scene_183") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 1;
 									}  else {
@@ -553,8 +549,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 1;
 									}  else {
@@ -563,8 +559,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 1;
 									}  else  {
@@ -579,8 +575,8 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_184"  "edit":"CHECK" 
 					if (keyScene=="scene_184") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								return 3;
 							} else if (ch == "127b") {
@@ -595,12 +591,12 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_187"  "edit":"CHECK" 
 					if (keyScene=="scene_187") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 12;
 									}  else {
@@ -609,8 +605,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 13;
 									}  else {
@@ -619,8 +615,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 14;
 									}  else {
@@ -635,12 +631,12 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_192"  "edit":"CHECK" 
 					if (keyScene=="scene_192") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 10;
 									}  else {
@@ -649,8 +645,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 11;
 									}  else {
@@ -659,8 +655,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 12;
 									}  else {
@@ -674,12 +670,12 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_202"  "edit":"CHECK" 
 					if (keyScene=="scene_202") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 1;
 									}  else {
@@ -688,8 +684,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 2;
 									}  else {
@@ -698,8 +694,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 3;
 									}  else {
@@ -713,12 +709,12 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_211"  "edit":"CHECK" 
 					if (keyScene=="scene_211") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 10;
 									}  else {
@@ -727,8 +723,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 11;
 									}  else {
@@ -737,8 +733,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 12;
 									}  else {
@@ -752,12 +748,12 @@ namespace TemplateStory
 					// TEST/CHECK: "Scene_126" -> "Scene_216"  "edit":"CHECK" 
 					if (keyScene=="scene_216") {
 						keyScene = "scene_126";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "127a") {
 								keyScene = "scene_175a";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176a") {
 										return 5;
 									}  else {
@@ -766,8 +762,8 @@ namespace TemplateStory
 								}
 							} else if (ch == "127b") {
 								keyScene = "scene_175b";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176b") {
 										return 6;
 									}  else {
@@ -776,8 +772,8 @@ namespace TemplateStory
 								}
 							}else if (ch == "127c") {
 								keyScene = "scene_175c";
-								if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-									ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+								if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+									ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 									if (ch == "176c") {
 										return 7;
 									}  else {
@@ -804,7 +800,7 @@ namespace TemplateStory
 			}else{
 				// With no stored choice the story simply moves to the following scene in list
 				// order.
-				result+=+1;
+				result += 1;
 			}
 
 
@@ -821,8 +817,8 @@ namespace TemplateStory
 			// stored choice is missing.
 			if (storyBook.GetCurrentChapter().name == "5") {
 				string keyScene = "scene_27";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "28b") {
 						return 1;
 					}
@@ -832,8 +828,8 @@ namespace TemplateStory
 			// "6", "8" , "10"
 			if (storyBook.GetCurrentChapter().name == "6" || storyBook.GetCurrentChapter().name == "8" || storyBook.GetCurrentChapter().name == "10") {
 				string keyScene = "scene_34";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "35b") {
 						return 1;
 					}
@@ -842,8 +838,8 @@ namespace TemplateStory
 			// "13", "14" , "15"
 			if (storyBook.GetCurrentChapter().name == "13" || storyBook.GetCurrentChapter().name == "14" || storyBook.GetCurrentChapter().name == "15") {
 				string keyScene = "scene_60";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "61b") {
 						return 1;
 					}
@@ -853,8 +849,8 @@ namespace TemplateStory
 
 			if (storyBook.GetCurrentChapter().name == "16" || storyBook.GetCurrentChapter().name == "20" ) {
 				string keyScene = "scene_92";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "93b") {
 						return 1;
 					} else if (ch == "93c") {
@@ -865,8 +861,8 @@ namespace TemplateStory
 
 			if (storyBook.GetCurrentChapter().name == "19" ) {
 				string keyScene = "scene_114";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "115f") {
 						return 1;
 					}
@@ -875,8 +871,8 @@ namespace TemplateStory
 
 			if (storyBook.GetCurrentChapter().name == "22") {
 				string keyScene = "scene_126";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "127a") {
 						return 0;
 					}else if (ch == "127b") {
@@ -889,8 +885,8 @@ namespace TemplateStory
 
 			if (storyBook.GetCurrentChapter().name == "23" ||storyBook.GetCurrentChapter().name == "24" ||storyBook.GetCurrentChapter().name == "26" ||storyBook.GetCurrentChapter().name == "27"||storyBook.GetCurrentChapter().name == "28" ) {
 				string keyScene = "scene_126";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "127a") {
 						return 0;
 					}else if (ch == "127b") {
@@ -905,12 +901,12 @@ namespace TemplateStory
 			// 0 to 2, and any other answer selects the shared index 3.
 			if (storyBook.GetCurrentChapter().name == "29" ||storyBook.GetCurrentChapter().name == "31" ||storyBook.GetCurrentChapter().name == "32"||storyBook.GetCurrentChapter().name == "34"||storyBook.GetCurrentChapter().name == "35" ) {
 				string keyScene = "scene_126";
-				if (PlayerPrefs.HasKey("NextScene_"+keyScene.ToString())){
-					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene.ToString());
+				if (PlayerPrefs.HasKey("NextScene_"+keyScene)){
+					string ch=PlayerPrefs.GetString ("NextScene_"+keyScene);
 					if (ch == "127a") {
 						keyScene = "scene_175a";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "176a") {
 								return 0;
 							} else  {
@@ -919,8 +915,8 @@ namespace TemplateStory
 						}
 					}else if (ch == "127b") {
 						keyScene = "scene_175b";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "176b") {
 								return 1;
 							}  else {
@@ -929,8 +925,8 @@ namespace TemplateStory
 						}
 					} else if (ch == "127c") {
 						keyScene = "scene_175c";
-						if (PlayerPrefs.HasKey ("NextScene_" + keyScene.ToString ())) {
-							ch = PlayerPrefs.GetString ("NextScene_" + keyScene.ToString ());
+						if (PlayerPrefs.HasKey ("NextScene_" + keyScene)) {
+							ch = PlayerPrefs.GetString ("NextScene_" + keyScene);
 							if (ch == "176c") {
 								return 2;
 							} else {
@@ -1062,7 +1058,7 @@ namespace TemplateStory
 			if (nameEmo != "null") {
 				// All sprites in the texture are loaded on every call, so the cost grows with the
 				// size of the sheet.
-				Sprite []sprites=Resources.LoadAll<Sprite> (GlobalVariables.projectName + "/Texture/" + actor.texture);
+				Sprite []sprites=Resources.LoadAll<Sprite> (projectName + "/Texture/" + actor.texture);
 				foreach (Sprite s in sprites) {
 					// Actor names ending in "_Phone" share the sprites of the base actor, so
 					// "Ana_Phone" with emotion "Happy" looks for "Ana_Happy".
@@ -1083,7 +1079,7 @@ namespace TemplateStory
 		{
 			// The literal string "null" marks no sprite and gives null after logging.
 			if (name != "null") {
-				Sprite[] sprites=Resources.LoadAll<Sprite> (GlobalVariables.projectName + "/" + pathTexture);
+				Sprite[] sprites=Resources.LoadAll<Sprite> (projectName + "/" + pathTexture);
 				foreach (Sprite s in sprites) {
 					if (s.name == name) {
 						return s;
@@ -1183,8 +1179,7 @@ namespace TemplateStory
 		{
 			// This path uses "Textures" while GetSpriteEmotion uses "Texture"; the cast gives null
 			// when nothing is found at the path.
-			Texture2D result = (Texture2D)Resources.Load(GlobalVariables.projectName + "/Textures/" + texName);
-			return result;
+			return (Texture2D)Resources.Load(projectName + "/Textures/" + texName);
 
 		}
 	}

@@ -57,10 +57,10 @@ namespace TemplateStory
             {
                 var childObject = child.gameObject;
 
-                if (childObject.transform.GetComponent<Button>() != null ||
-                    childObject.transform.GetComponent<Slider>() != null ||
-                    childObject.transform.GetComponent<ScrollRect>() != null ||
-                    childObject.transform.GetComponent<Scrollbar>() != null)
+                if (childObject.GetComponent<Button>() != null ||
+                    childObject.GetComponent<Slider>() != null ||
+                    childObject.GetComponent<ScrollRect>() != null ||
+                    childObject.GetComponent<Scrollbar>() != null)
                 {
                     childObject.AddComponent<ScrollBarDisableRotOfModel>();
                 }
@@ -81,7 +81,7 @@ namespace TemplateStory
                     var renderer = childObject.GetComponent<SkinnedMeshRenderer>();
                     if(float.IsNaN(renderer.bounds.center.x))
                     {
-                        return childObject.gameObject;
+                        return childObject;
                     }
                         
                 }
@@ -107,7 +107,7 @@ namespace TemplateStory
                     
                     if(springBoneManager.actorPosition == null)
                     {
-                        return childObject.gameObject;
+                        return childObject;
                     }
                         
                 }
@@ -161,13 +161,13 @@ namespace TemplateStory
         {
             var sceneIndex = int.Parse(btnSceneIndex.name);
 
-            GlobalVariables.storyBook.SetCurrentChapter(HelpTest.chapNum);
+            GlobalVariables.storyBook.SetCurrentChapter(chapNum);
             GlobalVariables.storyBook.SetCurrentScene(sceneIndex);
             GlobalVariables.storyBook.SetCurrentStoryItem(0);
             GlobalVariables.storyBook.SetCurrentAnswerIndex(-1);
             GlobalVariables.storyBook.SetCurrentLine(0);
 
-            PlayerPrefs.SetInt("currentChapter", HelpTest.chapNum);
+            PlayerPrefs.SetInt("currentChapter", chapNum);
             PlayerPrefs.SetInt("currentScene", sceneIndex);
             PlayerPrefs.SetInt("currentStoryItem", 0);
             PlayerPrefs.SetInt("currentAnswer", -1);
@@ -205,35 +205,35 @@ namespace TemplateStory
         // Chapter button
         public void SetChapNum()
         {
-            HelpTest.chapNum = (HelpTest.chapNum += 1) % GlobalVariables.storyBook.numberOfStoryChapter;
+            chapNum = (chapNum + 1) % GlobalVariables.storyBook.numberOfStoryChapter;
 
-            chapBtn.GetComponentInChildren<Text>().text = ("Chapter " + (HelpTest.chapNum + 1).ToString());
+            chapBtn.GetComponentInChildren<Text>().text = "Chapter " + (chapNum + 1);
 
             RefreshTestBtnName();
         }
 
         public void PrevChapNum()
         {
-            HelpTest.chapNum = (HelpTest.chapNum += -1) % GlobalVariables.storyBook.numberOfStoryChapter;
-            if (HelpTest.chapNum < 0)
-                HelpTest.chapNum = GlobalVariables.storyBook.numberOfStoryChapter - 1; ;
+            chapNum = (chapNum - 1) % GlobalVariables.storyBook.numberOfStoryChapter;
+            if (chapNum < 0)
+                chapNum = GlobalVariables.storyBook.numberOfStoryChapter - 1;
 
-            chapBtn.GetComponentInChildren<Text>().text = ("Chapter " + (HelpTest.chapNum + 1).ToString());
+            chapBtn.GetComponentInChildren<Text>().text = "Chapter " + (chapNum + 1);
 
             RefreshTestBtnName();
         }
 
         private void Start()
         {
-            if (HelpTest.chapNum == -1)
+            if (chapNum == -1)
             {
-                HelpTest.chapNum = GlobalVariables.storyBook.numberOfStoryChapter - 1;
+                chapNum = GlobalVariables.storyBook.numberOfStoryChapter - 1;
             }
 
             if (SceneManager.GetActiveScene().name == "MainMenu")
             {
                 chapBtn = GameObject.Find("Canvas/MainMenu/TestChapter").GetComponent<Button>();
-                chapBtn.transform.GetChild(0).GetComponent<Text>().text = ("Chapter " + (HelpTest.chapNum + 1).ToString());
+                chapBtn.transform.GetChild(0).GetComponent<Text>().text = "Chapter " + (chapNum + 1);
 
                 RefreshTestBtnName();
             }
@@ -242,7 +242,7 @@ namespace TemplateStory
         private void RefreshTestBtnName()
         {
             var testCoshka_Root = GameObject.Find("Canvas/MainMenu/TestCoshka").transform;
-            var chap = GlobalVariables.storyBook.listChapter[HelpTest.chapNum];
+            var chap = GlobalVariables.storyBook.listChapter[chapNum];
             for (int i = 0; i < testCoshka_Root.childCount; i++)
             {
                 if (i >= chap.listStoryScene.Count)
@@ -304,7 +304,7 @@ namespace TemplateStory
         {
             var testBtn_Root = GameObject.Find("Canvas/MainMenu/TestCoshkaItems").transform;
 
-            var chap = GlobalVariables.storyBook.listChapter[HelpTest.chapNum];
+            var chap = GlobalVariables.storyBook.listChapter[chapNum];
             var scene = chap.listStoryScene[sceneNum];
 
             string sceneName = scene.nameScene.Substring(6);
@@ -331,22 +331,22 @@ namespace TemplateStory
 
         public static void ActionToClipBoard(string action, string param)
         {
-			ClipboardHelper.clipBoard = (" action=\""+ action + "_" + param	+ "\"");
+			ClipboardHelper.clipBoard = " action=\""+ action + "_" + param	+ "\"";
         }
 
         public static void ActionToClipBoard(string action, string param, string action2, string param2)
         {
-			ClipboardHelper.clipBoard = (" action=\"" + action + "_" + param + "#"  + action2 + "_" + param2 + "\"");
+			ClipboardHelper.clipBoard = " action=\"" + action + "_" + param + "#"  + action2 + "_" + param2 + "\"";
         }
 
         public static void ActionToClipBoardEmpty(string action, string param, string action2, string param2)
         {
-			ClipboardHelper.clipBoard = ("<line actor=\"Empty\" emotion=\"Neutral\" action=\"" + action + "_" + param + "#" + action2 + "_" + param2 + "\"></line>");
+			ClipboardHelper.clipBoard = "<line actor=\"Empty\" emotion=\"Neutral\" action=\"" + action + "_" + param + "#" + action2 + "_" + param2 + "\"></line>";
         }
 
         public static void ActionToClipBoardEmpty(string action, string param)
         {
-			ClipboardHelper.clipBoard = ("<line actor=\"Empty\" emotion=\"Neutral\" action=\"" + action + "_" + param + "\"></line>");
+			ClipboardHelper.clipBoard = "<line actor=\"Empty\" emotion=\"Neutral\" action=\"" + action + "_" + param + "\"></line>";
         }
     }
 }

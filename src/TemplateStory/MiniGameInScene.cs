@@ -42,7 +42,7 @@ namespace TemplateStory
 		public void Fire() {
 			if(animal != null) {
 				animal.GetComponent<Animator>().SetTrigger("isKilled");
-				this.gameObject.GetComponent<Animator>().SetTrigger("isStoped");
+				GetComponent<Animator>().SetTrigger("isStoped");
 				ParticleSystem.EmissionModule newmod = particle1.emission;
 				newmod.enabled = true;
 				particle1.Stop();

@@ -87,11 +87,6 @@ namespace TemplateStory
 
         public void GoToNextSceneAfterAnima()
         {
-            int numOfScene = GlobalVariables.storyBook.GetCurrentNumOfScene();
-            if (numOfScene < 0 || numOfScene > 8)
-            {
-                numOfScene = 0;
-            }
             PlayerPrefs.SetString("SceneToLoad", GlobalVariables.storyBook.GetCurrentScene().nameScene);
             PlayerPrefs.Save();
             if (SceneManager.GetActiveScene().name != "Gameplay")

@@ -93,7 +93,7 @@ namespace TemplateStory
 
         public override void SetData(object objData)
         {
-            this.data = (StoryChapter)objData;
+            data = (StoryChapter)objData;
 
             // SetData can arrive through SendMessage before Start has run, so Start is called here
             // to make sure button is set.

@@ -95,7 +95,7 @@ namespace TemplateStory
             // parented.
             GameObject button = Instantiate(buttonEmpty, buttonEmpty.transform.position, buttonEmpty.transform.rotation);
             button.SetActive(true);
-            button.transform.SetParent(this.transform);
+            button.transform.SetParent(transform);
             button.transform.localScale = buttonEmpty.transform.localScale;
             return button;
         }
@@ -258,8 +258,8 @@ namespace TemplateStory
             }
             
             if (index > -1) {
-                float spacing = this.transform.GetComponent<HorizontalLayoutGroup>().spacing;
-                float startPos = this.transform.GetComponent<HorizontalLayoutGroup>().padding.left;
+                float spacing = GetComponent<HorizontalLayoutGroup>().spacing;
+                float startPos = GetComponent<HorizontalLayoutGroup>().padding.left;
                 float posX = startPos;
                 float offsetChapter = 0;
 
@@ -285,12 +285,12 @@ namespace TemplateStory
                     }
                 }
 
-                float xposition = (posX + spacing - offsetChapter / 2);
+                float xposition = posX + spacing - offsetChapter / 2;
 
                 Debug.Log("ScrollToPositionY : " + xposition);
 
                 // The content is moved left to bring the item into view, so the offset is negated.
-                this.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-xposition, this.transform.GetComponent<RectTransform>().anchoredPosition.y); // mora minus
+                GetComponent<RectTransform>().anchoredPosition = new Vector2(-xposition, GetComponent<RectTransform>().anchoredPosition.y); // mora minus
             }
         }
     }

@@ -251,7 +251,7 @@ namespace TemplateStory
             
             // Moving the cover to 0,0 brings it on screen; ChoseAnswer hides it again at y 3000.
             _blackCoverChoiceser.GetComponent<RectTransform>().anchoredPosition =
-                new Vector2(0f, 0f);
+                Vector2.zero;
             actorText.GetComponent<CanvasGroup>().alpha = 0f;
 
          
@@ -287,7 +287,7 @@ namespace TemplateStory
                 {
                     listBtnAnswers[i].gameObject.SetActive(false);
 
-                    listBtnAnswers[i].transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "Answer"+i; ;
+                    listBtnAnswers[i].transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "Answer"+i;
                 }
 
             }
@@ -312,7 +312,7 @@ namespace TemplateStory
             _textBox.SetColor(Color.white);
 
             _blackCoverChoiceser.GetComponent<RectTransform>().anchoredPosition =
-                new Vector2(0f, 0f);//pomeranje Dialoga cloud
+                Vector2.zero;//pomeranje Dialoga cloud
             actorText.GetComponent<CanvasGroup>().alpha = 0f;//pomeranje text dialoga
 
             List<Answer> answers = GlobalVariables.storyBook.GetListAnswer();
@@ -339,7 +339,7 @@ namespace TemplateStory
                 {
                     listBtnAnswersQuest[i].gameObject.SetActive(false);
 
-                    listBtnAnswersQuest[i].transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "Answer" + i; ;
+                    listBtnAnswersQuest[i].transform.Find("Text").GetComponent<UnityEngine.UI.Text>().text = "Answer" + i;
                 }
 
             }
@@ -387,7 +387,7 @@ namespace TemplateStory
             // Puts the text box back under the parent saved in LateUpdate; if no choice animation
             // ran first, that saved parent is still null.
             _textBox.transform.SetParent(oldChoiceserParent);
-            _textBox.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+            _textBox.gameObject.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             _textBox.SetText(string.Empty);
 
             _blackCoverChoiceser.GetComponent<RectTransform>().anchoredPosition =
@@ -423,7 +423,7 @@ namespace TemplateStory
             }
 
             _textBox.transform.SetParent(oldChoiceserParent);
-            _textBox.gameObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+            _textBox.gameObject.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
             _textBox.SetText(string.Empty);
 
             _blackCoverChoiceser.GetComponent<RectTransform>().anchoredPosition =
@@ -519,7 +519,7 @@ namespace TemplateStory
         public void BallSetActive(string active)
         {
             GameObject ball = GameObject.Find("Canvas/Panel/Talk").transform.Find("BasketballMoving").gameObject;
-            ball.SetActive(active == "On" ? true : false);
+            ball.SetActive(active == "On");
 
 
         }
@@ -606,15 +606,15 @@ namespace TemplateStory
         public void Sentinel(string active)
         {
             GameObject sentinel = GameObject.Find("CanvasBack/Panel/Background/Image1").transform.Find("Sentinel1").gameObject;
-            sentinel.SetActive(active == "On" ? true : false);
+            sentinel.SetActive(active == "On");
             sentinel = GameObject.Find("CanvasBack/Panel/Background/Image1").transform.Find("Sentinel2").gameObject;
-            sentinel.SetActive(active == "On" ? true : false);
+            sentinel.SetActive(active == "On");
         }
         
         public void ShowItem(string active)
         {
             GameObject showItem = GameObject.Find("Canvas/Panel/Talk").transform.Find("ShowItem").gameObject;
-            showItem.SetActive(active == "On" ? true : false);
+            showItem.SetActive(active == "On");
         }
 
     }

@@ -355,7 +355,7 @@ namespace TemplateStory
 
             //KVIZ
             gameObject.GetComponent<RectTransform>().anchoredPosition =
-                new Vector2(-0f, 0f);//pomeranje Dialoga cloud
+                Vector2.zero;//pomeranje Dialoga cloud
             bool isAnimation = _menuManager.PlayOpenSingleAnimaton(gameObject.GetComponent<Animator>());
             if (!isAnimation)
             {
@@ -442,11 +442,7 @@ namespace TemplateStory
                 return;
             }
 
-            Color colorText;
-
-            colorText = colTextStart;
-
-            textLine.color = colorText;
+            textLine.color = colTextStart;
         }
     }
 }

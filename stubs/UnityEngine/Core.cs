@@ -67,7 +67,13 @@ namespace UnityEngine
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static int sleepTimeout { get; set; } = -2;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
     }
 
     public enum KeyCode
