@@ -1,5 +1,5 @@
 // The scenes in build order, each made by a builder that creates only the objects and inspector
-// wiring the scripts look up or a job taps, with blank placeholder art, and the clip events a job's
+// wiring the scripts look up or a player taps, with blank placeholder art, and the clip events the game's
 // flow waits for.
 using System;
 using UnityEngine;

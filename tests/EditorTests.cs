@@ -1,4 +1,4 @@
-// Jobs 3, 8, 17 and 18: the player name, the avatar editor, Testeric's test tools and the small components.
+// The player name, the avatar editor, Testeric's test tools and the small components.
 using System.IO;
 using System.Linq;
 using TemplateStory;

@@ -1,4 +1,4 @@
-// Jobs 2, 4, 9, 10, 11, 14 and 15 in the main menu: language, chapters, sound, remove ads, privacy
+// The main menu: language, chapters, sound, remove ads, privacy
 // policy, pop-ups, and the options, FAQ, season and like-us panels.
 using System.Linq;
 using TemplateStory;

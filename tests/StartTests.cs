@@ -1,4 +1,4 @@
-// Jobs 1 and 13: the start and loading, and the no-internet panel with its exit.
+// The start and loading, and the no-internet panel with its exit.
 using TemplateStory;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Jobs 5, 6, 7, 12 and 16: the story played from the main menu's play button, its end menu with the
+// The story played from the main menu's play button, its end menu with the
 // unlock timer, save and resume, the moment's share and the story's extras.
 using System;
 using System.Globalization;
