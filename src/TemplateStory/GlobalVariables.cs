@@ -17,7 +17,7 @@ namespace TemplateStory
 		public static int isChoserAnima=0;
 		public static string strAnimActor;
 		public static string strMyName;
-		public static string strMyChlothes;
+		public static string strMyClothes;
 		public static string strWeponBowOnMe;
 		public static bool isFirstSceneLoaded = false;
 
@@ -72,7 +72,7 @@ namespace TemplateStory
 			}
 
 			if (PlayerPrefs.HasKey ("myclothes")) {
-				strMyChlothes = PlayerPrefs.GetString ("myclothes");
+				strMyClothes = PlayerPrefs.GetString ("myclothes");
 			}else{
 				SetMyClothes ("SchoolUniform");
 			}
@@ -1139,7 +1139,7 @@ namespace TemplateStory
 
 		public static void SetMyClothes(string clothes){
 			if (clothes != string.Empty) {
-				strMyChlothes = clothes;
+				strMyClothes = clothes;
 				PlayerPrefs.SetString ("myclothes", clothes);
 				PlayerPrefs.Save ();
 			} else {
