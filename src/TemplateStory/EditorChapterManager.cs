@@ -490,7 +490,6 @@ namespace TemplateStory
 
         private void LoadClothesType()
         {
-            int index = 0;
             chooseClothesType = GlobalVariables.GetAvatartClothesTypeKey();
             int chapter = PlayerPrefs.GetInt("currentChapter", 1);
             if (chapter < 10)
@@ -518,7 +517,6 @@ namespace TemplateStory
                     item.GetComponent<EditorScrollItem>().SelectItem();
                     break;
                 }
-                index++;
             }
         }
 
