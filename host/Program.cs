@@ -10,10 +10,11 @@ namespace Host
         public static void Main(string[] args)
         {
             string data = "Data", log = "log.txt";
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i < args.Length; i++)
             {
-                if (args[i] == "--data") data = args[i + 1];
-                else if (args[i] == "--log") log = args[i + 1];
+                if (args[i] == "--offline") UnityEngine.EngineHost.Online = false;
+                else if (i + 1 < args.Length && args[i] == "--data") data = args[++i];
+                else if (i + 1 < args.Length && args[i] == "--log") log = args[++i];
             }
             var session = new Session(Path.GetFullPath(data), Path.GetFullPath(log));
             Console.Write(session.Start());
